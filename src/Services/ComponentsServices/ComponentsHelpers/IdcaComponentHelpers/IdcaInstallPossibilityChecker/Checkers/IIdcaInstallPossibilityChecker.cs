@@ -1,0 +1,9 @@
+using Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstallPossibilityChecker.Checkers;
+
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstallPossibilityChecker.Checkers
+{
+    public interface IIdcaInstallPossibilityChecker
+    {
+        bool IsPossible(string installerPath);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstallPossibilityChecker
+{
+    public interface IIdcaInstallPossibilityManager
+    {
+        bool IsPossible(string installerPath);
+    }
+}

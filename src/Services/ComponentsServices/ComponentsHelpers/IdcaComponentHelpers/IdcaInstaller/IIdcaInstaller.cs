@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstaller
+{
+    public interface IIdcaInstaller
+    {
+        bool Install(string installerPath);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaPathFinder
+{
+    public interface IIdcaPathFinder
+    {
+        string GetIdcaComponentPath();
+    }
+}

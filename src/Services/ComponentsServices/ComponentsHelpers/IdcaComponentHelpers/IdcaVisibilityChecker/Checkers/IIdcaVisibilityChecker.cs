@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaVisibilityChecker.Checkers
+{
+    public interface IIdcaVisibilityChecker
+    {
+        bool CanBeVisible(string installerPath);
+    }
+}

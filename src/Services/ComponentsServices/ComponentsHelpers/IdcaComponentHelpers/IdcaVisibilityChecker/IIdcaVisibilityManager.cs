@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaVisibilityChecker
+{
+    public interface IIdcaVisibilityManager
+    {
+        bool IsIdcaComponentVisible(string installerPath);
+    }
+}

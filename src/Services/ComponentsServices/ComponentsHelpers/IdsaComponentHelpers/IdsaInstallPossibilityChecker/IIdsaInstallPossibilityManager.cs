@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdsaComponentHelpers.IdsaInstallPossibilityChecker
+{
+    public interface IIdsaInstallPossibilityManager
+    {
+        bool IsIdsaInstallationPossible(string installerPath);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdsaComponentHelpers.IdsaVisibilityChecker
+{
+    public interface IIdsaVisibilityManager
+    {
+        bool IsIdsaComponentVisible(string installerPath);
+    }
+}

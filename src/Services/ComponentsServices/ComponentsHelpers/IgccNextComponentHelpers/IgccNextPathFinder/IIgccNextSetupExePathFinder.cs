@@ -1,0 +1,7 @@
+namespace Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextComponentHelpers.IgccNextPathFinder
+{
+    public interface IIgccNextSetupExePathFinder
+    {
+        string GetPath();
+    }
+}

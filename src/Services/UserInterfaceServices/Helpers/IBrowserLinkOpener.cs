@@ -1,0 +1,7 @@
+namespace Installer.Services.UserInterfaceServices.Helpers
+{
+    public interface IBrowserLinkOpener
+    {
+        void OpenLinkInBrowser(object obj);
+    }
+}

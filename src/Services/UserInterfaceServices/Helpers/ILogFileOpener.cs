@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Installer.Services.UserInterfaceServices.Helpers
+{
+    public interface ILogFileOpener
+    {
+        Task OpenLogFileAsync();
+    }
+}

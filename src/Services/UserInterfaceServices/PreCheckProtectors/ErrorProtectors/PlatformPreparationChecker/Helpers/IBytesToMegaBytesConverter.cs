@@ -1,0 +1,7 @@
+namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors.PlatformPreparationChecker.Helpers
+{
+    public interface IBytesToMegaBytesConverter
+    {
+        double ConvertBytesToMegabytes(long bytes);
+    }
+}

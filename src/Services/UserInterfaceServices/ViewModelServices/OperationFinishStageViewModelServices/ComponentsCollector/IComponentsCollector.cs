@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Installer.Models.InstallationStages;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.ComponentsCollector
+{
+    public interface IComponentsCollector
+    {
+        IList<Component> Collect(OperationFinishPayLoad operationFinishPayLoad);
+    }
+}

@@ -1,0 +1,9 @@
+using Installer.Models.InstallationStages;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.ElementsPropertiesSetter
+{
+    public interface IElementsPropertiesSetter
+    {
+        void Set(OperationFinishPayLoad operationFinishPayLoad, OperationFinishModel operationFinishModel);
+    }
+}

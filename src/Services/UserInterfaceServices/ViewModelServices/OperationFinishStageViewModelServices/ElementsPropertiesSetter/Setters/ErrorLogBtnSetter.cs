@@ -1,0 +1,37 @@
+using Installer.Models.InstallationStages;
+using System;
+using Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.Helpers;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.ElementsPropertiesSetter.Setters
+{
+    /// <summary>
+    /// Shows the error log button only when the driver step failed.
+    /// </summary>
+    public class ErrorLogBtnSetter : ISetter
+    {
+        private readonly IDriverOperationSucceedDefiner _driverOperationSucceedDefiner;
+
+        public ErrorLogBtnSetter(IDriverOperationSucceedDefiner driverOperationSucceedDefiner)
+        {
+            _driverOperationSucceedDefiner = driverOperationSucceedDefiner;
+        }
+
+        public void Set(OperationFinishPayLoad operationFinishPayLoad, OperationFinishModel operationFinishModel)
+        {
+            if (operationFinishPayLoad == null)
+            {
+                throw new ArgumentNullException(nameof(operationFinishPayLoad));
+            }
+
+            if (operationFinishModel == null)
+            {
+                throw new ArgumentNullException(nameof(operationFinishModel));
+            }
+
+            if (!_driverOperationSucceedDefiner.IsOperationSucceed(operationFinishPayLoad))
+            {
+                operationFinishModel.IsErrorLogBtnVisible = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Installer.Models.InstallationStages;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.HeaderCreator
+{
+    public interface IHeaderCreator
+    {
+        string Create(OperationFinishPayLoad operationFinishPayLoad);
+    }
+}

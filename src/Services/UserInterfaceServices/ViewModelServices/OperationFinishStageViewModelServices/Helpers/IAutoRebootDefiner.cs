@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.Helpers
+{
+    public interface IAutoRebootDefiner
+    {
+        Task<bool> ExecuteAutoRebootAsync();
+    }
+}

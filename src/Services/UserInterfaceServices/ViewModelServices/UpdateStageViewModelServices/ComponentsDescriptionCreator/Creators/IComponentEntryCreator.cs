@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.UpdateStageViewModelServices.ComponentsDescriptionCreator.Creators
+{
+    public interface IComponentEntryCreator
+    {
+        Task<string> GetComponentEntryAsync();
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Specialized;
+using System.Windows.Controls;
+
+namespace Installer.Views.CustomControls
+{  
+    public class ListViewWithAutoScroll : ListView
+    {
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            // Removals and resets have no new items, so they only go to the base handler.
+            if (e?.NewItems == null)
+            {
+                if (e != null)
+                {
+                    base.OnItemsChanged(e);
+                }
+                return;
+            }
+            int count = e.NewItems.Count;
+            if (e.NewItems.Count > 0)
+            {
+                // Scrolls to the last item in the batch, so the newest entry stays visible.
+                int index = count - 1;
+                object? element = e.NewItems[index];
+                ScrollIntoView(element);
+            }
+            base.OnItemsChanged(e);
+        }
+    }
+}
