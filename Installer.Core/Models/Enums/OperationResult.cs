@@ -1,0 +1,10 @@
+namespace Installer.Core.Models.Enums
+{
+    public enum OperationResult
+    {
+        Success,
+        Failure,
+        NoDeviceForDriver,
+        Canceled
+    }
+}

@@ -1,0 +1,9 @@
+namespace Installer.Core.Models.Enums
+{
+    public enum RebootType
+    {
+        NotRequired,
+        RequiredLater,
+        RequiredImmediate
+    }
+}
