@@ -1,5 +1,4 @@
 using Autofac;
-using Installer.Core.Utilities.Extensions;
 using Installer.Models;
 using Installer.MVVM.Common;
 using Installer.Services.ApplicationServices.AppCloser;
@@ -13,7 +12,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Installer.Core.Resources.Languages;
 using Installer.Core.Models.Enums;
-using Installer.Core.Services.Common;
 using Installer.Core.Services.CommandLineArgsParser;
 
 namespace Installer.ViewModels

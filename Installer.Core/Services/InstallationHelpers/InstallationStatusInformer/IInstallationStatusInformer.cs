@@ -1,0 +1,17 @@
+using Installer.Core.Models.Enums;
+
+namespace Installer.Core.Services.InstallationHelpers.InstallationStatusInformer
+{
+    /// <summary>
+    /// Tells every registered observer the current installation status.
+    /// </summary>
+    public interface IInstallationStatusInformer
+    {
+        /// <summary>
+        /// Adds an observer; registering the same observer again has no effect.
+        /// </summary>
+        void RegisterObserver(IInstallationStatusObserver observer);
+
+        void NotifyObservers(InstallationStatus status);
+    }
+}
