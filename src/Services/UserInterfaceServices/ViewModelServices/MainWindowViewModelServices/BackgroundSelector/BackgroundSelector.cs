@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Installer.Core.Models.Enums;
 using Installer.Core.Services.CommandLineArgsParser;
 using Installer.Core.Services.SystemHelpers.MediaPlayerExistenceChecker;
 using Installer.Core.Utilities.Logging;
@@ -33,7 +34,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.MainWindowV
             {
                 // The newest platform core family must be at least Xe; the comparison relies on
                 // the enum order of CoreFamily.
-                bool isFamilySupported = await _coreFamilyDefiner.NewestPlatformCoreFamily >= CoreFamily.Xe;
+                bool isFamilySupported = await _coreFamilyDefiner.NewestPlatformCoreFamily >= GfxCoreFamily.Xe;
                 bool isStaticImgForcedBySwitch = _argsParserService.ParsedSwitches.ForceStaticBackground;
                 bool isRequiredMediaPlayerInstalled = _mediaPlayerExistenceChecker.MediaPlayerExists();
 

@@ -26,6 +26,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
             { DeviceOperationType.Install, Lang.ExceptionView_InstallationFailedHeader},
             { DeviceOperationType.OnlineInstall, Lang.ExceptionView_InstallationFailedHeader },
             { DeviceOperationType.Repair, Lang.ExceptionView_RepairFailedHeader },
+            { DeviceOperationType.Reinstallation, Lang.ExceptionView_InstallationFailedHeader },
         };
 
         private static readonly IDictionary<DeviceOperationType, string> SucceedOperationHeaderDefinitions = new Dictionary<DeviceOperationType, string>
@@ -33,7 +34,8 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
             { DeviceOperationType.Uninstall, Lang.OperationCompleteView_UninstallComplete_Header },
             { DeviceOperationType.Repair, Lang.OperationCompleteView_RepairComplete_Header },
             { DeviceOperationType.Install, Lang.OperationCompleteView_InstallComplete_Header},
-            { DeviceOperationType.OnlineInstall, Lang.OperationCompleteView_InstallComplete_Header}
+            { DeviceOperationType.OnlineInstall, Lang.OperationCompleteView_InstallComplete_Header},
+            { DeviceOperationType.Reinstallation, Lang.OperationCompleteView_InstallComplete_Header}
         };
 
         public HeaderCreator(IDriverOperationSucceedDefiner driverOperationSucceedDefiner)

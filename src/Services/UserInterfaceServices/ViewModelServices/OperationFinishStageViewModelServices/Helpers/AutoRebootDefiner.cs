@@ -40,7 +40,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
                 // without scheduling the reinstall.
                 if (isAutoRebootRequestSucceed)
                 {
-                    _appCloser.CloseApp(restart: true, WinExitCodes.ERROR_SUCCESS_REBOOT_INITIATED, closeApplicationForcibly: true);
+                    _appCloser.CloseApp(andWindow: true, WinExitCodes.ERROR_SUCCESS_REBOOT_INITIATED, andRestart: true);
                     return true;
                 }
             }

@@ -64,7 +64,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
                 var coreFamily = _gfxCoreFamilyReader.GetCoreFamily(productFamily.Value);
                 // Relies on the enum declaring core families in ascending order; a family declared
                 // after Xe_HPG passes.
-                return coreFamily >= GfxCoreFamilyDevice.Xe_HPG;
+                return coreFamily >= GfxCoreFamily.Xe_HPG;
             }
 
             return false;

@@ -48,7 +48,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ErrorStageV
             },
             {
                 Lang.Common_OkLabel,
-                new RelayCommand(() => _appCloser.CloseApp(showApp: true, ExitCode))
+                new RelayCommand(() => _appCloser.CloseApp(andWindow: true, ExitCode))
             }
         };
 
@@ -66,7 +66,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ErrorStageV
                     new[] { "/unsigned" }).ConfigureAwait(true);
                 if (result)
                 {
-                    _appCloser.CloseApp(showApp: true, WinExitCodes.Success, reboot: true);
+                    _appCloser.CloseApp(andWindow: true, WinExitCodes.Success, andRestart: true);
                     return;
                 }
             }
@@ -86,7 +86,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ErrorStageV
         {
             // A manual reboot exits with CompleteOperation, not RebootRequired, because the
             // requested reboot is being carried out.
-            _appCloser.CloseApp(showApp: true, exitCode: WinExitCodes.CompleteOperation, reboot: true);
+            _appCloser.CloseApp(andWindow: true, exitCode: WinExitCodes.CompleteOperation, andRestart: true);
         }
     }
 }

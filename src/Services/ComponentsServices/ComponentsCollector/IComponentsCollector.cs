@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Installer.Core.Models;
+using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces;
+
+namespace Installer.Services.ComponentsServices.ComponentsCollector
+{
+    /// <summary>
+    /// Gathers the components the installer offers: the blank driver entry and the extras found in
+    /// the package.
+    /// </summary>
+    public interface IComponentsCollector
+    {
+        AsyncLazy<ICollection<IComponent>> AvailableExtras { get; }
+
+        Task<ICollection<IComponent>> GetAvailableExtrasAsync();
+    }
+}

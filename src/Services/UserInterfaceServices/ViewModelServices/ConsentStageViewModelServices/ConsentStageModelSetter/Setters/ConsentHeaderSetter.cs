@@ -1,0 +1,20 @@
+using System;
+using Installer.Models.InstallationStages;
+
+namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStageViewModelServices.ConsentStageModelSetter.Setters
+{
+    public class ConsentHeaderSetter : ISetter
+    {
+        public int SettingOrder => 1;
+
+        public void Set(ConsentStageModel consentStageModel)
+        {
+            if (consentStageModel?.ConsentModel == null)
+            {
+                throw new ArgumentNullException(nameof(consentStageModel));
+            }
+
+            consentStageModel.Header = consentStageModel.ConsentModel.ConsentHeader ?? string.Empty;
+        }
+    }
+}
