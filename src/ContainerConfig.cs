@@ -7,6 +7,8 @@ using Installer.Models.StageHelpers;
 using Installer.Services.BehaviourExecutor;
 using Installer.Services.ComponentsServices.ComponentsCollector;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentCreators;
+using IgccNextInstallChecks = Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextComponentHelpers.IgccNextInstallPossibilityChecker.Checkers;
+using IgccNextVisibilityChecks = Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextComponentHelpers.IgccNextVisibilityChecker.Checkers;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors.DeviceCorruptionChecker.Validators;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtector.Protectors;
@@ -44,7 +46,8 @@ namespace Installer
                 typeof(IComponentsCollector), typeof(IAfterTermsAgreeViewSelector), typeof(IViewOnInstallStartSelector),
                 typeof(IComponentCreator), typeof(IComponentEntryCreator), typeof(IWarningPreInstallProtector),
                 typeof(IDeviceValidator), typeof(IBehaviourExecutor), typeof(IPreInstallUiModeChecker),
-                typeof(IPreInstallSilentModeChecker), typeof(IDisplayableComponent)
+                typeof(IPreInstallSilentModeChecker), typeof(IDisplayableComponent),
+                typeof(IgccNextInstallChecks.IIgccNextInstallPossibilityChecker), typeof(IgccNextVisibilityChecks.IIgccNextVisibilityChecker)
             };
 
             builder.RegisterAssemblyTypes(typeof(IDeviceBundleCollector).Assembly)
@@ -78,6 +81,15 @@ namespace Installer
             builder.RegisterType<IdsaEntryCreator>().As<IComponentEntryCreator>().SingleInstance();
             builder.RegisterType<EgEntryCreator>().As<IComponentEntryCreator>().SingleInstance();
             builder.RegisterType<IdcaEntryCreator>().As<IComponentEntryCreator>().SingleInstance();
+
+            // The component blocks on these checks, so a checker that starts on another thread
+            // comes first and the platform check, which awaits on the caller's context, never does.
+            builder.RegisterType<IgccNextInstallChecks.VersionChecker>().As<IgccNextInstallChecks.IIgccNextInstallPossibilityChecker>().SingleInstance();
+            builder.RegisterType<IgccNextInstallChecks.PlatformChecker>().As<IgccNextInstallChecks.IIgccNextInstallPossibilityChecker>().SingleInstance();
+            builder.RegisterType<IgccNextInstallChecks.IdsaExistenceChecker>().As<IgccNextInstallChecks.IIgccNextInstallPossibilityChecker>().SingleInstance();
+            builder.RegisterType<IgccNextVisibilityChecks.VersionChecker>().As<IgccNextVisibilityChecks.IIgccNextVisibilityChecker>().SingleInstance();
+            builder.RegisterType<IgccNextVisibilityChecks.PlatformChecker>().As<IgccNextVisibilityChecks.IIgccNextVisibilityChecker>().SingleInstance();
+            builder.RegisterType<IgccNextVisibilityChecks.IdsaExistenceChecker>().As<IgccNextVisibilityChecks.IIgccNextVisibilityChecker>().SingleInstance();
 
             // The order of the protectors is the order of their dialogs and of the silent mode's
             // exit code.

@@ -11,21 +11,24 @@ using Installer.Core.Services.CommandLineArgsParser;
 using Installer.Core.Utilities.Logging;
 using Installer.Models.Enums;
 using Installer.Models.StageHelpers;
+using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors;
 using Installer.Services.UserInterfaceServices.ScenarioPreDefiner;
 using Installer.ViewModels.InstallerStages.Interfaces;
 
 namespace Installer.ViewModels.InstallerStages
 {
     /// <summary>
-    /// Shown while the devices are collected after the terms (and consent); then moves on by
-    /// itself to the uninstall stage (Uninstall switch), the start-over stage (the package's
-    /// driver is already installed) or the update stage.
+    /// Shown while the devices are collected and checked after the terms (and consent); then moves
+    /// on by itself to the uninstall stage (Uninstall switch), an error stage (a failed check), the
+    /// start-over stage (a corrupted device, or the package's driver is already installed) or the
+    /// update stage.
     /// </summary>
     public class PreparingDriversStageViewModel : BaseViewModel, IStageWithTasksAfterDisplaying
     {
         private readonly IDeviceBundleCollector _deviceBundleCollector = ContainerConfig.Container.Resolve<IDeviceBundleCollector>();
         private readonly IScenarioPreDefiner _scenarioPreDefiner = ContainerConfig.Container.Resolve<IScenarioPreDefiner>();
         private readonly IArgsParserService _argsParserService = ContainerConfig.Container.Resolve<IArgsParserService>();
+        private readonly IPreInstallUiModeChecker _preInstallUiModeChecker = ContainerConfig.Container.Resolve<IPreInstallUiModeChecker>();
 
         private string _statusMessage = Lang.PreparingDriversView_CollectingDevicesLabel;
 
@@ -61,8 +64,7 @@ namespace Installer.ViewModels.InstallerStages
                 ICollection<DeviceDataBundle> devices = await _deviceBundleCollector.DisplayAndOtherDevicesSupportedByInstaller;
                 Logger.Message($"Devices supported by the installer: {devices.Count}.");
 
-                // The pre-install checks run here on these devices, before the next stage is chosen.
-                nextStage = await SelectNextStageAsync();
+                nextStage = await SelectNextStageAsync(devices);
             }
             catch (Exception e)
             {
@@ -73,7 +75,7 @@ namespace Installer.ViewModels.InstallerStages
             await MainWindowViewModel.Instance.DisplayStageAsync(nextStage).ConfigureAwait(true);
         }
 
-        private async Task<BaseViewModel> SelectNextStageAsync()
+        private async Task<BaseViewModel> SelectNextStageAsync(ICollection<DeviceDataBundle> devices)
         {
             if (_argsParserService.ParsedSwitches.Uninstall)
             {
@@ -81,6 +83,19 @@ namespace Installer.ViewModels.InstallerStages
                 // device the stage only confirms its removal.
                 ICollection<DeviceDataBundle> devicesWithDriver = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
                 return new UninstallStageViewModel(devicesWithDriver.Select(d => new DeviceToUninstall(d) { IsSelected = true }).ToList());
+            }
+
+            // The pre-install checks stop on their first failure, whose stage replaces the next one.
+            StatusMessage = _preInstallUiModeChecker.UiStatusBarMessage;
+            await _preInstallUiModeChecker.StartCheckingWithUIAsync(devices).ConfigureAwait(true);
+            if (_preInstallUiModeChecker.ViewModelOnFailure != null)
+            {
+                return _preInstallUiModeChecker.ViewModelOnFailure;
+            }
+
+            if (_preInstallUiModeChecker.IsAnyDeviceCorrupted)
+            {
+                return new StartOverStageViewModel(isAnyDeviceCorrupted: true, wasAttemptToRepair: false);
             }
 
             DeviceOperationType scenario = await _scenarioPreDefiner.GetPotentialScenarioAsync().ConfigureAwait(true);
