@@ -12,11 +12,11 @@ namespace Installer.Core.Models.Enums
         UnknownError = 1627,
         Unexpected_Error = 1603,
         ERROR_SUCCESS_REBOOT_INITIATED = 1641,
-        Successfully_Installed_And_Rebooted = 1641,
+        Successfully_Installed_And_Rebooted = 0,
         Requested_Reboot = 3010,
         RebootRequired = 3010,
         CompleteOperation = 0,
-        DriverDigitalSignatureMissing = 740,
-        ExtrasDigitalSignatureMissing = 741
+        DriverDigitalSignatureMissing = 3,
+        ExtrasDigitalSignatureMissing = 4
     }
 }
