@@ -6,7 +6,6 @@ namespace Installer.Core.Models.Enums
     public enum GfxCoreFamily
     {
         Unknown = 0,
-        Gen9,
         IceLake,
         Xe,
         Xe_HPG

@@ -1,21 +1,13 @@
 namespace Installer.Core.Models.Enums
 {
     /// <summary>
-    /// Graphics product families named by the display INF's model sections.
+    /// Graphics product families, named after the generation they belong to; a display INF's install section
+    /// name contains one of these names.
     /// </summary>
     public enum GfxProductFamily
     {
-        Skylake,
-        KabyLake,
-        CoffeeLake,
-        CometLake,
         IceLake,
-        TigerLake,
-        RocketLake,
-        AlderLake,
-        RaptorLake,
-        DG1,
-        DG2,
-        MeteorLake
+        Xe,
+        Xe_HPG
     }
 }

@@ -4,7 +4,6 @@ namespace Installer.Core.Models.Enums
     {
         Success,
         Failure,
-        NoDeviceForDriver,
-        Canceled
+        NoDeviceForDriver
     }
 }

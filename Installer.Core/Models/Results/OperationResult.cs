@@ -3,19 +3,18 @@ using Installer.Core.Models.Enums;
 namespace Installer.Core.Models.Results
 {
     /// <summary>
-    /// Outcome of a component installation.
+    /// Outcome of a component installation; a component never asks for a reboot.
     /// </summary>
     public class OperationResult : IOperationResult
     {
         private readonly Enums.OperationResult _result;
 
-        public OperationResult(Enums.OperationResult result, RebootType reboot = RebootType.NotRequired)
+        public OperationResult(Enums.OperationResult result)
         {
             _result = result;
-            Reboot = reboot;
         }
 
         Enums.OperationResult IOperationResult.OperationResult => _result;
-        public RebootType Reboot { get; }
+        public RebootType Reboot => RebootType.NotRequired;
     }
 }

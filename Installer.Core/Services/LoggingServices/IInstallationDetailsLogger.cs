@@ -8,7 +8,7 @@ namespace Installer.Core.Services.LoggingServices
     public interface IInstallationDetailsLogger
     {
         /// <summary>
-        /// Adds an observer of new lines; registering the same observer again has no effect.
+        /// Adds an observer of new lines.
         /// </summary>
         void RegisterObserver(ILoggerObserver observer);
 

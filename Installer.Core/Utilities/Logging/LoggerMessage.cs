@@ -1,5 +1,3 @@
-using System;
-
 namespace Installer.Core.Utilities.Logging
 {
     /// <summary>
@@ -7,18 +5,11 @@ namespace Installer.Core.Utilities.Logging
     /// </summary>
     public class LoggerMessage
     {
-        public LoggerMessage(DateTime timestamp, string text)
+        public LoggerMessage(string text)
         {
-            Timestamp = timestamp;
             Text = text;
         }
 
-        public DateTime Timestamp { get; }
         public string Text { get; }
-
-        public override string ToString()
-        {
-            return Text;
-        }
     }
 }

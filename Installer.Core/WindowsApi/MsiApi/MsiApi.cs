@@ -68,15 +68,13 @@ namespace Installer.Core.WindowsApi.MsiApi
 
         private static string GetProperty(string msiPath, string property)
         {
-            var database = IntPtr.Zero;
-            var view = IntPtr.Zero;
-            var record = IntPtr.Zero;
+            uint database = 0, view = 0, record = 0;
 
             try
             {
                 if (MsiNativeMethods.MsiOpenDatabaseW(msiPath, MsiNativeMethods.MsiDbOpenReadOnly, out database) != MsiNativeMethods.ERROR_SUCCESS
                     || MsiNativeMethods.MsiDatabaseOpenViewW(database, $"SELECT `Value` FROM `Property` WHERE `Property`='{property}'", out view) != MsiNativeMethods.ERROR_SUCCESS
-                    || MsiNativeMethods.MsiViewExecute(view, IntPtr.Zero) != MsiNativeMethods.ERROR_SUCCESS
+                    || MsiNativeMethods.MsiViewExecute(view, 0) != MsiNativeMethods.ERROR_SUCCESS
                     || MsiNativeMethods.MsiViewFetch(view, out record) != MsiNativeMethods.ERROR_SUCCESS)
                 {
                     return null;
@@ -104,7 +102,7 @@ namespace Installer.Core.WindowsApi.MsiApi
                 // Handles are closed in the reverse order of opening.
                 foreach (var handle in new[] { record, view, database })
                 {
-                    if (handle != IntPtr.Zero)
+                    if (handle != 0)
                     {
                         MsiNativeMethods.MsiCloseHandle(handle);
                     }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using System.Windows.Input;
 using Installer.Core.Utilities.Logging;
 
 namespace Installer.MVVM.Common
@@ -9,30 +8,18 @@ namespace Installer.MVVM.Common
     /// Runs an asynchronous action from the view. ICommand.Execute cannot return the task, so a
     /// failure is logged here instead of reaching the dispatcher.
     /// </summary>
-    public class AsyncCommand : IAsyncCommand
+    public class AsyncCommand : RelayCommand, IAsyncCommand
     {
-        private readonly Func<Task> _execute;
-        private readonly Func<bool> _canExecute;
-
         public AsyncCommand(Func<Task> execute, Func<bool> canExecute = null)
+            : base(() => Run(execute), canExecute)
         {
-            _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged
-        {
-            add => CommandManager.RequerySuggested += value;
-            remove => CommandManager.RequerySuggested -= value;
-        }
-
-        public bool CanExecute(object parameter) => _canExecute?.Invoke() ?? true;
-
-        public async void Execute(object parameter)
+        internal static async void Run(Func<Task> execute)
         {
             try
             {
-                await _execute();
+                await execute();
             }
             catch (Exception e)
             {

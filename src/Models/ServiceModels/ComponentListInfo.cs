@@ -13,7 +13,7 @@ namespace Installer.Models.ServiceModels
     {
         public ComponentListInfo(ICollection<IDisplayableComponent> availableComponents, IDisplayableComponent selectedComponent)
         {
-            AvailableComponents = availableComponents ?? new List<IDisplayableComponent>();
+            AvailableComponents = availableComponents;
             SelectedComponent = selectedComponent;
         }
 

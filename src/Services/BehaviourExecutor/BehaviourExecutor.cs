@@ -9,7 +9,6 @@ using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Models.Results;
 using Installer.Core.Services.GeneralHelpers.SystemHelpers;
-using Installer.Core.Services.InstallationHelpers.InstallationStatusInformer;
 using Installer.Core.Services.LoggingServices;
 using Installer.Core.Utilities.Logging;
 using OperationResult = Installer.Core.Models.Enums.OperationResult;
@@ -35,17 +34,14 @@ namespace Installer.Services.BehaviourExecutor
         private static readonly string PnpUtilPath = Path.Combine(Environment.SystemDirectory, "pnputil.exe");
 
         private readonly IProcessWrappers _processWrappers;
-        private readonly IInstallationStatusInformer _installationStatusInformer;
         private readonly IInstallationDetailsLogger _installationDetailsLogger;
         private readonly CancellationTokenSource _cancellationTokenSource = new CancellationTokenSource();
 
         private bool _disposed;
 
-        public BehaviourExecutor(IProcessWrappers processWrappers, IInstallationStatusInformer installationStatusInformer,
-                                 IInstallationDetailsLogger installationDetailsLogger)
+        public BehaviourExecutor(IProcessWrappers processWrappers, IInstallationDetailsLogger installationDetailsLogger)
         {
             _processWrappers = processWrappers;
-            _installationStatusInformer = installationStatusInformer;
             _installationDetailsLogger = installationDetailsLogger;
         }
 
@@ -55,7 +51,6 @@ namespace Installer.Services.BehaviourExecutor
 
             try
             {
-                _installationStatusInformer.NotifyObservers(InstallationStatus.InProgress);
                 Logger.Message($"Starting the driver operation {deviceOperationType} on {devices.Count} device(s).");
 
                 List<(string Arguments, string DetailLine)> steps = CreateSteps(devices, deviceOperationType);

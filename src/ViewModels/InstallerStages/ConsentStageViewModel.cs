@@ -45,7 +45,6 @@ namespace Installer.ViewModels.InstallerStages
             DeclineConsentCmd = new AsyncCommand(() => AnswerConsentAsync(false));
             SwitchDetailedTextVisibilityCmd = new RelayCommand(() => IsDetailedTextVisible = !IsDetailedTextVisible);
             OpenLinkCmd = new RelayCommand<string>(_browserLinkOpener.OpenLinkInBrowser);
-            CloseAppCmd = new AsyncCommand<object>(obj => MainWindowViewModel.Instance.CloseAppAsync(obj));
         }
 
         public override LoadingBarStepType AssignedBarStepType => LoadingBarStepType.PreInstall;
@@ -83,7 +82,6 @@ namespace Installer.ViewModels.InstallerStages
         public ICommand DeclineConsentCmd { get; }
         public ICommand SwitchDetailedTextVisibilityCmd { get; }
         public ICommand OpenLinkCmd { get; }
-        public ICommand CloseAppCmd { get; }
         #endregion
 
         private List<Inline> CreateConsentTextInlines()

@@ -82,7 +82,13 @@ namespace Installer.ViewModels.InstallerStages
                 // Every device with the package's driver in use is offered, ticked; with a single
                 // device the stage only confirms its removal.
                 ICollection<DeviceDataBundle> devicesWithDriver = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
-                return new UninstallStageViewModel(devicesWithDriver.Select(d => new DeviceToUninstall(d) { IsSelected = true }).ToList());
+                if (devicesWithDriver.Count == 0)
+                {
+                    // The uninstall stage cannot show its own error stage before it is displayed.
+                    return new ErrorStageViewModel(HandledExceptionType.GeneralTerminatingError);
+                }
+
+                return new UninstallStageViewModel(devicesWithDriver.Select(d => new DeviceToUninstall(d)).ToList());
             }
 
             // The pre-install checks stop on their first failure, whose stage replaces the next one.

@@ -6,7 +6,6 @@ using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Models.Results;
 using Installer.Core.Services.GeneralHelpers.SystemHelpers;
-using Installer.Core.Services.InstallationHelpers.InstallationStatusInformer;
 using Installer.Core.Services.LoggingServices;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
@@ -36,13 +35,6 @@ namespace Installer.Tests.App
                 OnRun?.Invoke();
                 return new ProcessRunResult(ExitCode, string.Empty);
             }
-        }
-
-        private class FakeStatusInformer : IInstallationStatusInformer
-        {
-            public List<InstallationStatus> Statuses { get; } = new List<InstallationStatus>();
-            public void RegisterObserver(IInstallationStatusObserver observer) { }
-            public void NotifyObservers(InstallationStatus status) => Statuses.Add(status);
         }
 
         private class FakeDetailsLogger : IInstallationDetailsLogger
@@ -81,7 +73,6 @@ namespace Installer.Tests.App
         }
 
         private readonly FakeProcessWrappers _process = new FakeProcessWrappers();
-        private readonly FakeStatusInformer _status = new FakeStatusInformer();
         private readonly FakeDetailsLogger _details = new FakeDetailsLogger();
 
         private static DeviceDataBundle Bundle(string name, string packageInf, string publishedNameInUse = null)
@@ -93,7 +84,7 @@ namespace Installer.Tests.App
 
         private Task<IOperationResult> RunAsync(DeviceOperationType type, params DeviceDataBundle[] devices)
         {
-            var executor = new BehaviourExecutor(_process, _status, _details);
+            var executor = new BehaviourExecutor(_process, _details);
             return executor.ExecuteBehaviourAsync(devices, type);
         }
 
@@ -105,25 +96,17 @@ namespace Installer.Tests.App
             Assert.Equal(code, driverResult.WinApiReturnCode);
         }
 
-        [Fact]
-        public async Task Installation_InstallsEachDistinctPackageInfOnce()
+        [Theory]
+        [InlineData(DeviceOperationType.Installation)]
+        [InlineData(DeviceOperationType.Repair)]
+        public async Task InstallAndRepair_InstallEachDistinctPackageInfOnce(DeviceOperationType type)
         {
-            IOperationResult result = await RunAsync(DeviceOperationType.Installation,
+            IOperationResult result = await RunAsync(type,
                 Bundle("GPU 1", InfA), Bundle("GPU 2", InfA), Bundle("Audio", InfB), Bundle("Other", null));
 
             Assert.Equal(new[] { $"/add-driver \"{InfA}\" /install", $"/add-driver \"{InfB}\" /install" }, _process.Calls);
             AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
-            Assert.Equal(new[] { InstallationStatus.InProgress }, _status.Statuses);
             Assert.Equal(2, _details.Lines.Count);
-        }
-
-        [Fact]
-        public async Task Repair_InstallsTheMatchingInf()
-        {
-            IOperationResult result = await RunAsync(DeviceOperationType.Repair, Bundle("GPU", InfA, "oem5.inf"));
-
-            Assert.Equal(new[] { $"/add-driver \"{InfA}\" /install" }, _process.Calls);
-            AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
         }
 
         [Fact]
@@ -178,7 +161,7 @@ namespace Installer.Tests.App
         [Fact]
         public async Task CancelExecution_StopsBeforeTheNextStepWithOperationCanceled()
         {
-            using var executor = new BehaviourExecutor(_process, _status, _details);
+            using var executor = new BehaviourExecutor(_process, _details);
             _process.OnRun = executor.CancelExecution;
 
             await Assert.ThrowsAnyAsync<OperationCanceledException>(

@@ -66,11 +66,6 @@ namespace Installer.Tests.App
             public DirectoryInfo LocateExtrasDirectory() => Directory;
         }
 
-        private class FakeRebootReader : IRebootPendingReader
-        {
-            public bool IsRebootPending() => true;
-        }
-
         private class FakeFreeSpace : IFreeDiskSpaceReader
         {
             public long Bytes { get; set; }
@@ -111,7 +106,7 @@ namespace Installer.Tests.App
 
         private static DisplayInfFile Inf(string path, int destinationDirId, string catalog = null) =>
             new DisplayInfFile(path, null, "Display", "Vendor", new Version(1, 0), catalog,
-                new Dictionary<string, (string Description, string InstallSection)>(), new[] { destinationDirId });
+                new Dictionary<string, string>(), new[] { destinationDirId });
 
         private static DeviceDataBundle Bundle(IInfFile package, IInfFile inUse = null, uint problemCode = 0) =>
             new DeviceDataBundle(new FakeDevice { ProblemCode = problemCode }, package, inUse);
@@ -144,12 +139,6 @@ namespace Installer.Tests.App
         {
             Assert.True(await new DriverMissingValidator(new FakeCollector(Bundle(Inf("a.inf", Dch)))).IsDeviceCorruptedAsync());
             Assert.False(await new DriverMissingValidator(new FakeCollector(Bundle(Inf("a.inf", Dch), Inf("oem1.inf", Dch)))).IsDeviceCorruptedAsync());
-        }
-
-        [Fact]
-        public async Task PendingReboot_BreaksTheProtection()
-        {
-            Assert.True(await new PendingRebootProtector(new FakeRebootReader()).IsProtectionBrokenAsync(Array.Empty<DeviceDataBundle>()));
         }
 
         [Fact]

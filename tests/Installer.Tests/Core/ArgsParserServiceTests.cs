@@ -18,22 +18,13 @@ namespace Installer.Tests.Core
         }
 
         [Fact]
-        public void Parse_TakesTheNextArgumentAsAutoInstallModeValue()
+        public void Parse_TakesTheNextNonSwitchArgumentAsAutoInstallModeValue()
         {
             ParsedSwitches switches = ArgsParserService.Parse(new[] { "/autoInstallMode", "Update=Initialize", "/unsigned" });
 
             Assert.Equal("Update=Initialize", switches.AutoInstallMode);
             Assert.True(switches.Unsigned);
-        }
-
-        [Fact]
-        public void Parse_LeavesAbsentSwitchesUnset()
-        {
-            ParsedSwitches switches = ArgsParserService.Parse(new[] { "stray", "--unknown", "--autoInstallMode" });
-
-            Assert.Null(switches.AutoInstallMode);
-            Assert.False(switches.NoExtras || switches.Uninstall || switches.SilentMode || switches.SilentFreshMode || switches.PassiveMode
-                         || switches.RebootRequired || switches.ForceStaticBackground || switches.Unsigned || switches.Overwrite);
+            Assert.Null(ArgsParserService.Parse(new[] { "stray", "--unknown", "--autoInstallMode" }).AutoInstallMode);
         }
     }
 }

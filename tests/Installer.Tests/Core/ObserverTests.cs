@@ -16,16 +16,15 @@ namespace Installer.Tests.Core
 
             public void ReactOnInstallationStatus(string status, params string[] messageParameters) => Received.Add(status);
 
-            public void ReactOnNewLogMessage(LoggerMessage message) => Received.Add(message.ToString());
+            public void ReactOnNewLogMessage(LoggerMessage message) => Received.Add(message.Text);
         }
 
         [Fact]
-        public void StatusInformer_SendsTheStatusTextOnceToEachObserver()
+        public void StatusInformer_SendsTheStatusTextToEachObserver()
         {
             var informer = new InstallationStatusInformer();
             var first = new Observer();
             var second = new Observer();
-            informer.RegisterObserver(first);
             informer.RegisterObserver(first);
             informer.RegisterObserver(second);
 

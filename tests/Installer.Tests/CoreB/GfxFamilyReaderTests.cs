@@ -14,21 +14,21 @@ namespace Installer.Tests.CoreB
         [Fact]
         public void ProductFamily_ComesFromInstallSectionOfMostSpecificCoveredId()
         {
-            // TestData names each install section "Install_{id}".
-            var device = TestData.Device("gpu", "ID_WITH_DG2", "ID_WITH_DG1");
-            var packageInf = TestData.Inf("Display", "Vendor", "ID_WITH_DG1", "ID_WITH_DG2");
+            // TestData names each install section "Install_{id}"; "Xe_HPG" must win over the "Xe" it contains.
+            var device = TestData.Device("gpu", "ID_XE_HPG", "ID_ICELAKE");
+            var packageInf = TestData.Inf("Display", "Vendor", "ID_ICELAKE", "ID_XE_HPG");
             var inUseOnly = new DeviceDataBundle(device, null, packageInf);
 
-            Assert.Equal(GfxProductFamily.DG2, _productFamilyReader.GetProductFamily(new DeviceDataBundle(device, packageInf, null)));
-            Assert.Equal(GfxProductFamily.DG2, _productFamilyReader.GetProductFamily(inUseOnly));
+            Assert.Equal(GfxProductFamily.Xe_HPG, _productFamilyReader.GetProductFamily(new DeviceDataBundle(device, packageInf, null)));
+            Assert.Equal(GfxProductFamily.Xe_HPG, _productFamilyReader.GetProductFamily(inUseOnly));
         }
 
         [Fact]
         public void ProductFamily_IsNullWithoutDisplayInfOrKnownName()
         {
-            var device = TestData.Device("dev", "ID_WITH_DG2", "ID_PLAIN");
+            var device = TestData.Device("dev", "ID_XE_HPG", "ID_PLAIN");
 
-            Assert.Null(_productFamilyReader.GetProductFamily(new DeviceDataBundle(device, TestData.Inf("MEDIA", "Vendor", "ID_WITH_DG2"), null)));
+            Assert.Null(_productFamilyReader.GetProductFamily(new DeviceDataBundle(device, TestData.Inf("MEDIA", "Vendor", "ID_XE_HPG"), null)));
             Assert.Null(_productFamilyReader.GetProductFamily(new DeviceDataBundle(device, TestData.Inf("Display", "Vendor", "ID_PLAIN"), null)));
         }
 
@@ -38,9 +38,9 @@ namespace Installer.Tests.CoreB
             var reader = new GfxCoreFamilyReader();
 
             Assert.DoesNotContain(Enum.GetValues<GfxProductFamily>(), f => reader.GetCoreFamily(f) == GfxCoreFamily.Unknown);
-            Assert.True(reader.GetCoreFamily(GfxProductFamily.CometLake) < GfxCoreFamily.IceLake);
-            Assert.Equal(GfxCoreFamily.Xe, reader.GetCoreFamily(GfxProductFamily.TigerLake));
-            Assert.Equal(GfxCoreFamily.Xe_HPG, reader.GetCoreFamily(GfxProductFamily.DG2));
+            Assert.True(GfxCoreFamily.Unknown < reader.GetCoreFamily(GfxProductFamily.IceLake)
+                        && reader.GetCoreFamily(GfxProductFamily.IceLake) < reader.GetCoreFamily(GfxProductFamily.Xe)
+                        && reader.GetCoreFamily(GfxProductFamily.Xe) < reader.GetCoreFamily(GfxProductFamily.Xe_HPG));
             Assert.Equal(GfxCoreFamily.Unknown, reader.GetCoreFamily((GfxProductFamily)999));
         }
     }

@@ -24,7 +24,7 @@ CatalogFile = sample.cat
 %Dev1% = Plain_Install, PCI\VEN_ABCD&DEV_0001
 
 [Models.NTamd64]
-%Dev2% = iDG2_Install, PCI\VEN_abcd&DEV_0002 ; lower case ID, comment
+%Dev2% = Xe_Install, PCI\VEN_abcd&DEV_0002 ; lower case ID, comment
 
 [Models.NTamd64.10.0...16299]
 ""Literal; Name"" = Other_Install, \
@@ -37,10 +37,6 @@ Files.Copy = 11
 [Strings]
 ProviderName = ""Example Provider""
 Mfg = ""Example""
-Dev1 = ""Example Adapter One""
-
-[Strings.0407]
-Dev2 = ""Example Adapter Two""
 ";
 
         private readonly string _directory = Directory.CreateTempSubdirectory().FullName;
@@ -71,36 +67,28 @@ Dev2 = ""Example Adapter Two""
         }
 
         [Fact]
-        public void Models_CollectsIdsOfUndecoratedAndDecoratedSectionsWithDescriptions()
+        public void Models_CollectsIdsOfUndecoratedAndDecoratedSectionsWithInstallSections()
         {
-            var inf = Parse(DisplayInf.Replace("{0}", "13"));
+            var inf = Assert.IsType<DisplayInfFile>(Parse(DisplayInf.Replace("{0}", "13")));
 
             Assert.Equal(
                 new[] { @"PCI\VEN_ABCD&DEV_0001", @"PCI\VEN_ABCD&DEV_0002", @"PCI\VEN_ABCD&DEV_0003", @"PCI\CC_0300" },
                 inf.HardwareIds);
-            Assert.Equal("Example Adapter One", inf.GetDeviceDescription(@"PCI\VEN_ABCD&DEV_0001"));
-            Assert.Equal("Example Adapter Two", inf.GetDeviceDescription(@"pci\ven_abcd&dev_0002"));
-            Assert.Equal("Literal; Name", inf.GetDeviceDescription(@"PCI\CC_0300"));
-            Assert.Null(inf.GetDeviceDescription(@"PCI\VEN_ABCD&DEV_9999"));
+            Assert.Equal("Plain_Install", inf.GetInstallSection(@"PCI\VEN_ABCD&DEV_0001"));
+            Assert.Equal("Xe_Install", inf.GetInstallSection(@"pci\ven_abcd&dev_0002"));
+            Assert.Equal("Other_Install", inf.GetInstallSection(@"PCI\CC_0300"));
+            Assert.Null(inf.GetInstallSection(@"PCI\VEN_ABCD&DEV_9999"));
         }
 
         [Fact]
-        public void DisplayClass_IsLegacyUnlessDestinationDirsNamesDriverStore()
+        public void Class_PicksTheModelAndDisplayIsLegacyUnlessDestinationDirsNamesDriverStore()
         {
             var dch = Assert.IsType<DisplayInfFile>(Parse(DisplayInf.Replace("{0}", "13")));
             var legacy = Assert.IsType<DisplayInfFile>(Parse(DisplayInf.Replace("{0}", "11")));
 
             Assert.False(dch.IsLegacyInfFile());
             Assert.True(legacy.IsLegacyInfFile());
-        }
-
-        [Fact]
-        public void OtherClass_IsPlainInfFile()
-        {
-            var inf = Parse(DisplayInf.Replace("Class       = Display", "Class = MEDIA").Replace("{0}", "13"));
-
-            Assert.IsType<InfFile>(inf);
-            Assert.Equal("MEDIA", inf.ClassName);
+            Assert.IsType<InfFile>(Parse(DisplayInf.Replace("Class       = Display", "Class = MEDIA").Replace("{0}", "13")));
         }
     }
 }

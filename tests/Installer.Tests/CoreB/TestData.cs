@@ -19,7 +19,7 @@ namespace Installer.Tests.CoreB
         /// <param name="ids">Hardware IDs, each with install section "Install_{id}".</param>
         public static IInfFile Inf(string className, string provider, params string[] ids)
         {
-            var models = ids.ToDictionary(id => id, id => ((string)null, $"Install_{id}"), StringComparer.OrdinalIgnoreCase);
+            var models = ids.ToDictionary(id => id, id => $"Install_{id}", StringComparer.OrdinalIgnoreCase);
 
             return className == "Display"
                 ? new DisplayInfFile($"{provider}.inf", null, className, provider, new Version(1, 0), null, models, new List<int> { 13 })

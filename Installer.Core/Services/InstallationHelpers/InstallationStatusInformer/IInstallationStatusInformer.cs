@@ -8,7 +8,7 @@ namespace Installer.Core.Services.InstallationHelpers.InstallationStatusInformer
     public interface IInstallationStatusInformer
     {
         /// <summary>
-        /// Adds an observer; registering the same observer again has no effect.
+        /// Adds an observer of the status texts.
         /// </summary>
         void RegisterObserver(IInstallationStatusObserver observer);
 

@@ -1,8 +1,6 @@
-using System;
-using System.Collections.Generic;
 using Installer.Core.Models.Enums;
 using Installer.Core.Resources.Languages;
-using Installer.Core.Utilities.Logging;
+using Installer.Core.Utilities;
 
 namespace Installer.Core.Services.InstallationHelpers.InstallationStatusInformer
 {
@@ -10,43 +8,12 @@ namespace Installer.Core.Services.InstallationHelpers.InstallationStatusInformer
     /// Maps a status to its text in the current UI language and calls every observer with it.
     /// Thread-safe; meant to be a single instance.
     /// </summary>
-    public class InstallationStatusInformer : IInstallationStatusInformer
+    public class InstallationStatusInformer : ObserverSubject<IInstallationStatusObserver>, IInstallationStatusInformer
     {
-        private readonly object _observersLock = new object();
-        private readonly List<IInstallationStatusObserver> _observers = new List<IInstallationStatusObserver>();
-
-        public void RegisterObserver(IInstallationStatusObserver observer)
-        {
-            lock (_observersLock)
-            {
-                if (observer != null && !_observers.Contains(observer))
-                {
-                    _observers.Add(observer);
-                }
-            }
-        }
-
         public void NotifyObservers(InstallationStatus status)
         {
             string text = GetStatusText(status);
-
-            IInstallationStatusObserver[] observers;
-            lock (_observersLock)
-            {
-                observers = _observers.ToArray();
-            }
-
-            foreach (IInstallationStatusObserver observer in observers)
-            {
-                try
-                {
-                    observer.ReactOnInstallationStatus(text);
-                }
-                catch (Exception e)
-                {
-                    Logger.Exception(e, "Something went wrong while passing the installation status to an observer.");
-                }
-            }
+            NotifyEach(observer => observer.ReactOnInstallationStatus(text));
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Installer.Core.Services.Readers.InfFilesReader
     /// <summary>
     /// Plain-text INF parser: [Version] (Class, Provider, DriverVer, CatalogFile), [Manufacturer] and its model
     /// sections (undecorated and every decorated one listed, e.g. Models.NTamd64), [DestinationDirs] and
-    /// [Strings] (localized Strings.* sections fill keys [Strings] lacks).
+    /// [Strings].
     /// </summary>
     public class InfFileParser : IInfFileParser
     {
@@ -45,7 +45,7 @@ namespace Installer.Core.Services.Readers.InfFilesReader
                     ? null
                     : Path.Combine(Path.GetDirectoryName(fullPath) ?? string.Empty, catalogName);
 
-                var models = ReadModels(sections, strings);
+                var models = ReadModels(sections);
 
                 if (string.Equals(className, DisplayClassName, StringComparison.OrdinalIgnoreCase))
                 {
@@ -200,22 +200,15 @@ namespace Installer.Core.Services.Readers.InfFilesReader
         private static Dictionary<string, string> ReadStrings(Dictionary<string, List<string>> sections)
         {
             var strings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            var stringSections = sections.Keys
-                .Where(n => n.Equals("Strings", StringComparison.OrdinalIgnoreCase)
-                            || n.StartsWith("Strings.", StringComparison.OrdinalIgnoreCase))
-                .OrderBy(n => n.Length);
 
-            foreach (var sectionName in stringSections)
+            foreach (var line in sections.TryGetValue("Strings", out var lines) ? lines : new List<string>())
             {
-                foreach (var line in sections[sectionName])
-                {
-                    // The whole right-hand side is the string, commas included.
-                    var equalsIndex = IndexOutsideQuotes(line, '=');
+                // The whole right-hand side is the string, commas included.
+                var equalsIndex = IndexOutsideQuotes(line, '=');
 
-                    if (equalsIndex > 0)
-                    {
-                        strings.TryAdd(Unquote(line.Substring(0, equalsIndex)), Unquote(line.Substring(equalsIndex + 1)));
-                    }
+                if (equalsIndex > 0)
+                {
+                    strings.TryAdd(Unquote(line.Substring(0, equalsIndex)), Unquote(line.Substring(equalsIndex + 1)));
                 }
             }
 
@@ -237,10 +230,9 @@ namespace Installer.Core.Services.Readers.InfFilesReader
                 : strings.TryGetValue(m.Groups[1].Value, out var resolved) ? resolved : m.Value);
         }
 
-        private static Dictionary<string, (string Description, string InstallSection)> ReadModels(
-            Dictionary<string, List<string>> sections, Dictionary<string, string> strings)
+        private static Dictionary<string, string> ReadModels(Dictionary<string, List<string>> sections)
         {
-            var models = new Dictionary<string, (string, string)>(StringComparer.OrdinalIgnoreCase);
+            var models = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
             foreach (var (_, values) in GetEntries(sections, "Manufacturer"))
             {
@@ -251,12 +243,12 @@ namespace Installer.Core.Services.Readers.InfFilesReader
 
                 foreach (var modelSection in modelSections)
                 {
-                    foreach (var (description, modelValues) in GetEntries(sections, modelSection))
+                    foreach (var (_, modelValues) in GetEntries(sections, modelSection))
                     {
                         // description = install-section, hardware-id[, compatible-id...]
                         foreach (var id in modelValues.Skip(1).Where(i => i.Length > 0))
                         {
-                            models.TryAdd(id.ToUpperInvariant(), (Resolve(description, strings), modelValues[0]));
+                            models.TryAdd(id.ToUpperInvariant(), modelValues[0]);
                         }
                     }
                 }

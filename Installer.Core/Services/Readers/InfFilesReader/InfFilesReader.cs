@@ -3,26 +3,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Installer.Core.Services.GeneralHelpers.DirectoryHelpers.DirectoryWrappers;
-using Installer.Core.Services.Locators.DriversLocator;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
 using Installer.Core.Utilities.Logging;
 
 namespace Installer.Core.Services.Readers.InfFilesReader
 {
     /// <summary>
-    /// Parses the INFs below the drivers folder (all subfolders) on the first call and keeps them, since the
-    /// package does not change while the installer runs.
+    /// Parses the INFs below the "Drivers" folder beside the executable (all subfolders) on the first call and keeps
+    /// them, since the package does not change while the installer runs.
     /// </summary>
     public class InfFilesReader : IInfFilesReader
     {
-        private readonly IDriversLocator _driversLocator;
         private readonly IDirectoryWrappers _directoryWrappers;
         private readonly IInfFileParser _infFileParser;
         private readonly Lazy<ICollection<IInfFile>> _packageInfFiles;
 
-        public InfFilesReader(IDriversLocator driversLocator, IDirectoryWrappers directoryWrappers, IInfFileParser infFileParser)
+        public InfFilesReader(IDirectoryWrappers directoryWrappers, IInfFileParser infFileParser)
         {
-            _driversLocator = driversLocator;
             _directoryWrappers = directoryWrappers;
             _infFileParser = infFileParser;
             _packageInfFiles = new Lazy<ICollection<IInfFile>>(ReadPackageInfFiles);
@@ -37,15 +34,15 @@ namespace Installer.Core.Services.Readers.InfFilesReader
         {
             try
             {
-                var driversDirectory = _driversLocator.LocateDriversDirectory();
+                var driversDirectory = Path.Combine(AppContext.BaseDirectory, "Drivers");
 
-                if (driversDirectory == null)
+                if (!Directory.Exists(driversDirectory))
                 {
                     Logger.Warning("The installer package has no drivers folder.");
                     return new List<IInfFile>();
                 }
 
-                return _directoryWrappers.GetFiles(driversDirectory.FullName, "*.inf", SearchOption.AllDirectories)
+                return _directoryWrappers.GetFiles(driversDirectory, "*.inf", SearchOption.AllDirectories)
                     .Select(path => _infFileParser.Parse(path, null))
                     .Where(inf => inf != null)
                     .ToList();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using Installer.Core.Models;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces;
 
@@ -12,7 +11,5 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector
     public interface IComponentsCollector
     {
         AsyncLazy<ICollection<IComponent>> AvailableExtras { get; }
-
-        Task<ICollection<IComponent>> GetAvailableExtrasAsync();
     }
 }

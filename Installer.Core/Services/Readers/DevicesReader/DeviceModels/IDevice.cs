@@ -10,7 +10,7 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceModels
         string DisplayName { get; }
 
         /// <summary>
-        /// Device instance ID, e.g. PCI\VEN_8086&amp;DEV_9A49&amp;...\3&amp;11583659&amp;0&amp;10.
+        /// Device instance ID, e.g. PCI\VEN_1234&amp;DEV_0001&amp;...\3&amp;11583659&amp;0&amp;10.
         /// </summary>
         string InstanceId { get; }
 

@@ -16,7 +16,7 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileModels
 
         /// <param name="destinationDirIds">DIRIDs named by the [DestinationDirs] section.</param>
         public DisplayInfFile(string fullPath, string publishedName, string className, string provider, Version driverVersion,
-            string catalogFilePath, IReadOnlyDictionary<string, (string Description, string InstallSection)> models,
+            string catalogFilePath, IReadOnlyDictionary<string, string> models,
             IReadOnlyCollection<int> destinationDirIds)
             : base(fullPath, publishedName, className, provider, driverVersion, catalogFilePath, models)
         {

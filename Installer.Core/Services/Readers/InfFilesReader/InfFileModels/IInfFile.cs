@@ -39,10 +39,5 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileModels
         /// Hardware IDs the INF's models cover, upper case.
         /// </summary>
         IReadOnlyCollection<string> HardwareIds { get; }
-
-        /// <summary>
-        /// Model description (device name) the INF gives for a hardware ID; null if not covered.
-        /// </summary>
-        string GetDeviceDescription(string hardwareId);
     }
 }

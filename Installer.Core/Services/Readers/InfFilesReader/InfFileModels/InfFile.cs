@@ -8,12 +8,11 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileModels
     /// </summary>
     public class InfFile : IInfFile
     {
-        // Hardware ID -> (device description, install section) of the model line that names it.
-        private readonly IReadOnlyDictionary<string, (string Description, string InstallSection)> _models;
+        private readonly IReadOnlyDictionary<string, string> _models;
 
-        /// <param name="models">Hardware ID (case-insensitive keys) -> description and install section.</param>
+        /// <param name="models">Hardware ID (case-insensitive keys) -> install section of the model line that names it.</param>
         public InfFile(string fullPath, string publishedName, string className, string provider, Version driverVersion,
-            string catalogFilePath, IReadOnlyDictionary<string, (string Description, string InstallSection)> models)
+            string catalogFilePath, IReadOnlyDictionary<string, string> models)
         {
             FullPath = fullPath;
             PublishedName = publishedName;
@@ -33,17 +32,12 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileModels
         public string CatalogFilePath { get; }
         public IReadOnlyCollection<string> HardwareIds { get; }
 
-        public string GetDeviceDescription(string hardwareId)
-        {
-            return hardwareId != null && _models.TryGetValue(hardwareId, out var model) ? model.Description : null;
-        }
-
         /// <summary>
         /// Install section (DDInstall) the model line for the hardware ID points at; null if not covered.
         /// </summary>
         public string GetInstallSection(string hardwareId)
         {
-            return hardwareId != null && _models.TryGetValue(hardwareId, out var model) ? model.InstallSection : null;
+            return hardwareId != null && _models.TryGetValue(hardwareId, out var installSection) ? installSection : null;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileHelpers.GfxProdu
     /// <summary>
     /// Takes the display INF (the package one, else the one in use), finds the model line of the device's most
     /// specific covered hardware ID and reads the family from its install section name: the section name contains
-    /// the <see cref="GfxProductFamily"/> name, case-insensitive (e.g. "iDG2_w10_DS" or "Install_TigerLake").
+    /// the <see cref="GfxProductFamily"/> name, case-insensitive (e.g. "Install_Xe_HPG").
     /// </summary>
     public class GfxProductFamilyReader : IGfxProductFamilyReader
     {

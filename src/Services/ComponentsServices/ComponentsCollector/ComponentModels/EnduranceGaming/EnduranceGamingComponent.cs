@@ -1,6 +1,5 @@
 using Installer.Core.Models.Results;
 using Installer.Core.Resources.Languages;
-using Installer.Core.Services.Collectors.AppsCollector.AppVersionCollector.AppInstalledVersionCollector;
 using Installer.Core.Services.Collectors.AppsCollector.AppVersionCollector.AppInstallerVersionCollector;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.IgccNext;
 using Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHelpers.EgInstaller;
@@ -22,10 +21,8 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         private readonly IEgVisibilityManager _egVisibilityManager;
         private readonly IEgInstaller _egInstaller;
         private readonly IAppInstallerVersionCollector _appInstallerVersionCollector;
-        private readonly IAppInstalledVersionCollector _appInstalledVersionCollector;
 
         private System.Version _version;
-        private System.Version _existingVersion;
 
         public bool IsSelected { get; set; } = true;
 
@@ -33,15 +30,13 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
             IEgInstallPossibilityManager egInstallPossibilityManager,
             IEgVisibilityManager egVisibilityManager,
             IEgInstaller egInstaller,
-            IAppInstallerVersionCollector appInstallerVersionCollector,
-            IAppInstalledVersionCollector appInstalledVersionCollector
+            IAppInstallerVersionCollector appInstallerVersionCollector
         )
         {
             _egInstallPossibilityManager = egInstallPossibilityManager;
             _egVisibilityManager = egVisibilityManager;
             _egInstaller = egInstaller;
             _appInstallerVersionCollector = appInstallerVersionCollector;
-            _appInstalledVersionCollector = appInstalledVersionCollector;
         }
 
         public string InstallerPath { get; set; }
@@ -51,11 +46,9 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         /// Cached lazily; a null version is not cached and is collected again on each read.
         /// </summary>
         public Version Version => _version ?? (_version = _appInstallerVersionCollector.Collect(InstallerPath));
-        public Version ExistingVersion => _existingVersion ?? (_existingVersion = _appInstalledVersionCollector.Collect(InstallerPath));
         public string Link => Lang.Link_EnduranceGaming;
         public bool IsCheckboxBlocked { get; set; }
         public int? DisplaySequence => 4;
-        public bool IsSubComponent { get; set; }
         public IOperationResult ComponentResult { get; set; }
         /// <summary>
         /// Installed after the control app, which its possibility check requires.

@@ -17,7 +17,6 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
 
         bool IsCheckboxBlocked { get; set; }
         int? DisplaySequence { get; }
-        bool IsSubComponent { get; set; }
 
         bool CanDisplayOnUi();
     }

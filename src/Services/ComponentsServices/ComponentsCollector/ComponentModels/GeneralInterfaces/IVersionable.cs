@@ -3,7 +3,7 @@ using System;
 namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces
 {
     /// <summary>
-    /// A component with a package version and, when installed, the version on this machine.
+    /// A component with a package version.
     /// </summary>
     public interface IVersionable
     {
@@ -11,10 +11,5 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         /// Version of the package; null when it cannot be read.
         /// </summary>
         Version Version { get; }
-
-        /// <summary>
-        /// Version installed on this machine; null when the component is not installed.
-        /// </summary>
-        Version ExistingVersion { get; }
     }
 }

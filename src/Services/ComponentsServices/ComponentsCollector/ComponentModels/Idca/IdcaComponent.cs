@@ -1,6 +1,5 @@
 using Installer.Core.Models.Results;
 using Installer.Core.Resources.Languages;
-using Installer.Core.Services.Collectors.AppsCollector.AppVersionCollector.AppInstalledVersionCollector;
 using Installer.Core.Services.Collectors.AppsCollector.AppVersionCollector.AppInstallerVersionCollector;
 using Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstallPossibilityChecker;
 using Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentHelpers.IdcaInstaller;
@@ -20,10 +19,8 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         private readonly IIdcaVisibilityManager _idcaVisibilityManager;
         private readonly IIdcaInstaller _idcaInstaller;
         private readonly IAppInstallerVersionCollector _appInstallerVersionCollector;
-        private readonly IAppInstalledVersionCollector _appInstalledVersionCollector;
 
         private System.Version _version;
-        private System.Version _existingVersion;
 
         public bool IsSelected { get; set; } = true;
 
@@ -31,15 +28,13 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
             IIdcaInstallPossibilityManager idcaInstallPossibilityManager,
             IIdcaVisibilityManager idcaVisibilityManager,
             IIdcaInstaller idcaInstaller,
-            IAppInstallerVersionCollector appInstallerVersionCollector,
-            IAppInstalledVersionCollector appInstalledVersionCollector
+            IAppInstallerVersionCollector appInstallerVersionCollector
         )
         {
             _idcaInstallPossibilityManager = idcaInstallPossibilityManager;
             _idcaVisibilityManager = idcaVisibilityManager;
             _idcaInstaller = idcaInstaller;
             _appInstallerVersionCollector = appInstallerVersionCollector;
-            _appInstalledVersionCollector = appInstalledVersionCollector;
         }
 
         public string InstallerPath { get; set; }
@@ -49,11 +44,9 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         /// Cached lazily; a null version is not cached and is collected again on each read.
         /// </summary>
         public Version Version => _version ?? (_version = _appInstallerVersionCollector.Collect(InstallerPath));
-        public Version ExistingVersion => _existingVersion ?? (_existingVersion = _appInstalledVersionCollector.Collect(InstallerPath));
         public string Link => Lang.Link_ComputingImprovementProgram;
         public bool IsCheckboxBlocked { get; set; }
         public int? DisplaySequence => 5;
-        public bool IsSubComponent { get; set; }
         public IOperationResult ComponentResult { get; set; }
         public Type[] OtherComponentsNeeded => Array.Empty<Type>();
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Installer.Core.Services.GeneralHelpers.DirectoryHelpers.DirectoryWrappers;
@@ -35,12 +34,14 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
                     return null;
                 }
 
-                var egInstallers = _directoryWrappers
-                    .GetFiles(extrasDirectory.FullName, "*.msi", SearchOption.AllDirectories)
-                    .Where(IsEgInstaller)
-                    .ToList();
-
-                return GetTheLatestEgInstaller(egInstallers);
+                // A package whose version does not parse is skipped.
+                return _directoryWrappers.GetFiles(extrasDirectory.FullName, "*.msi", SearchOption.AllDirectories)
+                    .Where(path => Constants.EnduranceGamingUpgradeCode.Equals(_msiApi.GetUpgradeCode(path), StringComparison.OrdinalIgnoreCase))
+                    .Select(path => (Path: path, Version: Version.TryParse(_msiApi.GetVersionInfo(path), out var version) ? version : null))
+                    .Where(package => package.Version != null)
+                    .OrderByDescending(package => package.Version)
+                    .Select(package => package.Path)
+                    .FirstOrDefault();
             }
             catch (Exception ex)
             {
@@ -48,34 +49,6 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
             }
 
             return null;
-        }
-
-        /// <summary>
-        /// A package with no readable upgrade code does not match; the comparison ignores case.
-        /// </summary>
-        private bool IsEgInstaller(string fileFullPath)
-        {
-            return _msiApi.GetUpgradeCode(fileFullPath)
-                ?.Equals(Constants.EnduranceGamingUpgradeCode, StringComparison.OrdinalIgnoreCase) ?? false;
-        }
-
-        /// <summary>
-        /// Packages whose version does not parse are skipped; null when none remain.
-        /// </summary>
-        private string GetTheLatestEgInstaller(ICollection<string> egInstallers)
-        {
-            var installersVersionValues = new List<(string installerPath, Version version)>();
-            foreach (var installerPath in egInstallers)
-            {
-                if (Version.TryParse(_msiApi.GetVersionInfo(installerPath), out var parsedVersion))
-                {
-                    installersVersionValues.Add((installerPath, parsedVersion));
-                }
-            }
-
-            return installersVersionValues.Count != 0
-                ? installersVersionValues.OrderByDescending(c => c.version).First().installerPath
-                : null;
         }
     }
 }

@@ -25,11 +25,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
         {
             try
             {
-                if (consentStageModel == null)
-                {
-                    throw new ArgumentNullException(nameof(consentStageModel));
-                }
-
                 // A failing setter stops the rest; the model keeps what was set so far.
                 foreach (ISetter setter in _setters.OrderBy(s => s.SettingOrder))
                 {

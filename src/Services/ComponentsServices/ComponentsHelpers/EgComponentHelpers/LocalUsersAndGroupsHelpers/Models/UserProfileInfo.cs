@@ -9,6 +9,5 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
         /// Security identifier in string form, e.g. S-1-5-21-...-1001.
         /// </summary>
         public string Sid { get; set; }
-        public string ProfilePath { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Installer.Core.Resources.Languages;
 using Installer.Models.InstallationStages;
 
@@ -13,11 +12,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
 
         public void Set(ConsentStageModel consentStageModel)
         {
-            if (consentStageModel == null)
-            {
-                throw new ArgumentNullException(nameof(consentStageModel));
-            }
-
             consentStageModel.AcceptBtnLabel = Lang.ConsentView_AcceptBtnLabel;
             consentStageModel.DeclineBtnLabel = Lang.ConsentView_DeclineBtnLabel;
         }

@@ -1,4 +1,3 @@
-using System;
 using Installer.Models.InstallationStages;
 
 namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStageViewModelServices.ConsentStageModelSetter.Setters
@@ -12,11 +11,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
 
         public void Set(ConsentStageModel consentStageModel)
         {
-            if (consentStageModel?.ConsentModel == null)
-            {
-                throw new ArgumentNullException(nameof(consentStageModel));
-            }
-
             consentStageModel.DetailedText = consentStageModel.ConsentModel.ConsentDetailedText ?? string.Empty;
             consentStageModel.IsDetailedTextVisible = false;
         }

@@ -1,4 +1,3 @@
-using System;
 using Installer.Models.InstallationStages;
 
 namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStageViewModelServices.ConsentStageModelSetter.Setters
@@ -9,11 +8,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
 
         public void Set(ConsentStageModel consentStageModel)
         {
-            if (consentStageModel?.ConsentModel == null)
-            {
-                throw new ArgumentNullException(nameof(consentStageModel));
-            }
-
             consentStageModel.Header = consentStageModel.ConsentModel.ConsentHeader ?? string.Empty;
         }
     }

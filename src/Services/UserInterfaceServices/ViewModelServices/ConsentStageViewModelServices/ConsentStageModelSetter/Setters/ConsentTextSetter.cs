@@ -25,11 +25,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
 
         public void Set(ConsentStageModel consentStageModel)
         {
-            if (consentStageModel?.ConsentModel == null)
-            {
-                throw new ArgumentNullException(nameof(consentStageModel));
-            }
-
             string text = consentStageModel.ConsentModel.ConsentText ?? string.Empty;
             var slicingPositions = WebAddress.Matches(text)
                 .SelectMany(match => new[] { match.Index, match.Index + match.Length })

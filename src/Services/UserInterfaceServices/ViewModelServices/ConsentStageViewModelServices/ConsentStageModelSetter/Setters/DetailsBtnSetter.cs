@@ -1,4 +1,3 @@
-using System;
 using Installer.Core.Resources.Languages;
 using Installer.Models.InstallationStages;
 
@@ -11,11 +10,6 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.ConsentStag
     {
         public void Set(ConsentStageModel consentStageModel)
         {
-            if (consentStageModel == null)
-            {
-                throw new ArgumentNullException(nameof(consentStageModel));
-            }
-
             consentStageModel.DetailsBtnLabel = Lang.ConsentView_DetailsBtnLabel;
             consentStageModel.IsDetailsBtnVisible = !string.IsNullOrEmpty(consentStageModel.DetailedText);
         }

@@ -40,7 +40,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.UpdateStage
             }
             catch (Exception e)
             {
-                Logger.Exception(e, "Something went wrong while defining whether the IGCC Next entry exists.");
+                Logger.Exception(e, "Something went wrong while defining whether the control-app entry exists.");
             }
 
             return false;

@@ -43,7 +43,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
                         var status = AddMember(groupName, new SecurityIdentifier(profile.Sid));
                         if (status == NetApi32NativeMethods.NERR_Success || status == NetApi32NativeMethods.ERROR_MEMBER_IN_ALIAS)
                         {
-                            Logger.Message($"User {profile.Sid} ({profile.ProfilePath}) is in the group {groupName}.");
+                            Logger.Message($"User {profile.Sid} is in the group {groupName}.");
                         }
                         else
                         {

@@ -12,7 +12,6 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
     public class UsersProfilesCollector : IUsersProfilesCollector
     {
         private const string ProfileListSubKey = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList";
-        private const string ProfileImagePathValueName = "ProfileImagePath";
 
         // Local system, local service and network service.
         private static readonly string[] ServiceAccountSids = { "S-1-5-18", "S-1-5-19", "S-1-5-20" };
@@ -41,14 +40,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHel
                             continue;
                         }
 
-                        using (var profileKey = profileListKey.OpenSubKey(sid))
-                        {
-                            profiles.Add(new UserProfileInfo
-                            {
-                                Sid = sid,
-                                ProfilePath = profileKey?.GetValue(ProfileImagePathValueName) as string
-                            });
-                        }
+                        profiles.Add(new UserProfileInfo { Sid = sid });
                     }
                 }
             }

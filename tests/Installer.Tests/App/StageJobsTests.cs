@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Autofac;
+using Installer.Core.Models;
+using Installer.Core.Models.Enums;
+using Installer.Core.Services.Collectors.DeviceBundleCollector;
+using Installer.Core.Resources.Languages;
+using Installer.Models.Enums;
+using Installer.Models.StageHelpers;
+using Installer.Services.ApplicationServices.AppExitCodeSelector;
+using Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHelpers.EgDisclosureApprovalDefiner;
+using Installer.Tests.App.Fakes;
+using Installer.ViewModels;
+using Installer.ViewModels.InstallerStages;
+using Xunit;
+using IContainer = Autofac.IContainer;
+
+namespace Installer.Tests.App
+{
+    /// <summary>
+    /// The stages' own commands, run through the program's container with only the machine faked;
+    /// the stage they lead to is read from the main window, as the view would see it.
+    /// </summary>
+    [Collection("Container")]
+    public class StageJobsTests
+    {
+        private readonly FakeWindows _windows = new FakeWindows();
+
+        /// <summary>
+        /// Runs the action and returns the first stage the main window shows after it. The stage
+        /// may go on by itself (preparing drivers does); that is given a moment to settle.
+        /// </summary>
+        private static async Task<BaseViewModel> NextStageAsync(Action action)
+        {
+            var shown = new TaskCompletionSource<BaseViewModel>(TaskCreationOptions.RunContinuationsAsynchronously);
+            PropertyChangedEventHandler handler = (_, e) =>
+            {
+                if (e.PropertyName == nameof(MainWindowViewModel.CurrentInstallationStage))
+                    shown.TrySetResult(MainWindowViewModel.Instance.CurrentInstallationStage);
+            };
+
+            MainWindowViewModel.Instance.PropertyChanged += handler;
+            try
+            {
+                action();
+                BaseViewModel stage = await shown.Task.WaitAsync(TimeSpan.FromSeconds(10));
+                await Task.Delay(300);
+                return stage;
+            }
+            finally
+            {
+                MainWindowViewModel.Instance.PropertyChanged -= handler;
+            }
+        }
+
+        /// <summary>
+        /// What the progress stage was given: it shows nothing of it before the WPF-only advert step.
+        /// </summary>
+        private static T Given<T>(BaseViewModel progress, string field) =>
+            (T)typeof(ProgressBarViewModel).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(progress);
+
+        [Theory]
+        [InlineData(true, nameof(UninstallStageViewModel))]
+        [InlineData(false, nameof(ErrorStageViewModel))]
+        public async Task Preparing_UninstallSwitchOffersTheDevicesWithTheDriverOrEndsOnAnError(bool vendorDriverInUse, string expected)
+        {
+            var windows = new FakeWindows("--uninstall") { InUse = vendorDriverInUse ? FakeWindows.Inf("Vendor") : null };
+            windows.Build();
+
+            await MainWindowViewModel.Instance.DisplayStageAsync(new PreparingDriversStageViewModel());
+
+            Assert.Equal(expected, MainWindowViewModel.Instance.CurrentInstallationStage.GetType().Name);
+        }
+
+        [Theory]
+        [InlineData(false, false, nameof(ConsentStageViewModel))]
+        [InlineData(false, true, nameof(PreparingDriversStageViewModel))]
+        [InlineData(true, false, nameof(PreparingDriversStageViewModel))]
+        public async Task Terms_AgreeLeadsToConsentOnlyForANewUserWithoutStoredConsent(bool vendorDriverInUse, bool consentStored, string expected)
+        {
+            _windows.InUse = vendorDriverInUse ? FakeWindows.Inf("Vendor") : null;
+            _windows.ConsentAccepted = consentStored;
+            IContainer container = _windows.Build();
+            var terms = new TermsAndConditionsStageViewModel();
+
+            BaseViewModel next = await NextStageAsync(() => terms.AgreeTermsCmd.Execute(null));
+
+            Assert.Equal(expected, next.GetType().Name);
+            Assert.True(container.Resolve<IEgDisclosureApprovalDefiner>().IsDisclosureAccepted);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task Consent_AnswerIsWrittenThenDriversArePrepared(bool accept)
+        {
+            _windows.Build();
+            var consent = new ConsentStageViewModel(ConsentType.Idca);
+
+            BaseViewModel next = await NextStageAsync(() => (accept ? consent.AcceptConsentCmd : consent.DeclineConsentCmd).Execute(null));
+
+            Assert.Equal(Lang.ConsentView_IdcaConsentHeader, consent.Header);
+            Assert.Equal((Lang.ConsentView_AcceptBtnLabel, Lang.ConsentView_DeclineBtnLabel), (consent.AcceptBtnLabel, consent.DeclineBtnLabel));
+            Assert.Equal(new[] { accept }, _windows.ConsentAnswers);
+            Assert.IsType<PreparingDriversStageViewModel>(next);
+        }
+
+        [Fact]
+        public async Task Uninstall_RemovesOnlyTheTickedDevices()
+        {
+            _windows.Build();
+            var kept = new DeviceToUninstall(new DeviceDataBundle(_windows.Gpu, _windows.PackageInf, _windows.PackageInf)) { IsSelected = false };
+            var removed = new DeviceToUninstall(new DeviceDataBundle(_windows.Gpu, _windows.PackageInf, _windows.PackageInf)) { IsSelected = false };
+            var uninstall = new UninstallStageViewModel(new List<DeviceToUninstall> { kept, removed });
+            Assert.False(uninstall.UninstallDriverCmd.CanExecute(null));
+
+            uninstall.SwitchSpecificDeviceToUninstallCheckboxCmd.Execute(removed);
+            BaseViewModel next = await NextStageAsync(() => uninstall.UninstallDriverCmd.Execute(null));
+
+            Assert.IsType<ProgressBarViewModel>(next);
+            Assert.Equal(DeviceOperationType.Uninstall, Given<DeviceOperationType>(next, "_operationType"));
+            ICollection<DeviceDataBundle> devices = await Given<AsyncLazy<ICollection<DeviceDataBundle>>>(next, "_operationDevices");
+            Assert.Equal(new[] { removed.DeviceData }, devices);
+        }
+
+        [Theory]
+        [InlineData(true, DeviceOperationType.CleanInstall, nameof(IDeviceBundleCollector.DisplayAndAudioDevicesSupportedByInstaller))]
+        [InlineData(false, DeviceOperationType.Repair, nameof(IDeviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse))]
+        public async Task StartOver_CheckboxChoosesCleanInstallOverRepair(bool cleanInstall, DeviceOperationType expected, string devices)
+        {
+            IContainer container = _windows.Build();
+            var startOver = new StartOverStageViewModel(isAnyDeviceCorrupted: false, wasAttemptToRepair: false) { IsCleanInstallCheckboxChecked = cleanInstall };
+
+            BaseViewModel next = await NextStageAsync(() => startOver.RepairCmd.Execute(null));
+
+            Assert.Equal(Lang.TheSameDriverInstallationView_Description, startOver.StartOverDescription);
+            Assert.Equal(expected, Given<DeviceOperationType>(next, "_operationType"));
+            var collector = container.Resolve<IDeviceBundleCollector>();
+            Assert.Same(typeof(IDeviceBundleCollector).GetProperty(devices).GetValue(collector), Given<object>(next, "_operationDevices"));
+            Assert.Empty(Given<ICollection<Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces.IComponent>>(next, "_components"));
+        }
+
+        public static IEnumerable<object[]> ErrorScreens => new[]
+        {
+            new object[]
+            {
+                HandledExceptionType.RebootRequired, Lang.ExceptionView_RebootRequiredHeader,
+                $"{Lang.ExceptionView_RebootRequiredDescription}\n{Lang.ExceptionView_InstallerExitCodePrefix} {new AppExitCodeSelector().GetExitCode(WinExitCodes.RebootRequired)}.",
+                new[] { Lang.AutoRebootRequiredView_AutoInstallBtnLabel, Lang.Common_RebootNow, Lang.Common_OkLabel }, WinExitCodes.RebootRequired
+            },
+            // No loader: the generic failure screen.
+            new object[]
+            {
+                HandledExceptionType.GeneralTerminatingError, Lang.ExceptionView_InstallationFailedHeader, Lang.ExceptionView_InstallationFailedDescription,
+                new[] { Lang.Common_OkLabel }, WinExitCodes.Failure
+            }
+        };
+
+        [Theory]
+        [MemberData(nameof(ErrorScreens))]
+        public void Error_ScreenShowsItsLoaderAndOkClosesWithItsCode(HandledExceptionType type, string header, string description, string[] buttons, WinExitCodes okCode)
+        {
+            _windows.Build();
+
+            var error = new ErrorStageViewModel(type);
+            error.Buttons[Lang.Common_OkLabel].Execute(null);
+
+            Assert.Equal(header, error.Header);
+            Assert.Equal(description, error.Description);
+            Assert.Equal(buttons, error.Buttons.Keys);
+            Assert.Equal(new[] { okCode }, _windows.ExitCodes);
+        }
+    }
+}
