@@ -92,6 +92,12 @@ namespace Installer.Tests.App
             public PreProtectionBrokenModel CreateProtectorModel() => null;
         }
 
+        private class FakeRebootReader : IRebootPendingReader
+        {
+            public int Runs;
+            public bool IsRebootPending() { Runs++; return true; }
+        }
+
         private class FakeDialog : IProtectorDialogDisplayer
         {
             public int Shown { get; private set; }
@@ -171,12 +177,13 @@ namespace Installer.Tests.App
         }
 
         [Fact]
-        public async Task SilentChecker_StopsOnTheFirstFailure()
+        public async Task SilentChecker_StopsOnTheFirstFailure_APendingRebootBeforeAnUnsignedDriver()
         {
             var validator = new FakeValidator { Prepared = true };
-            var reboot = new FakeProtector(HandledExceptionType.RebootRequired, WinExitCodes.RebootRequired, true);
+            var rebootPending = new FakeRebootReader();
             var signature = new FakeProtector(HandledExceptionType.DriverDigitalSignatureMissing, WinExitCodes.DriverDigitalSignatureMissing, true);
-            var checker = new PreInstallSilentModeChecker(new[] { validator }, new WarningPreInstallationProtector(new[] { reboot, signature }));
+            var checker = new PreInstallSilentModeChecker(new[] { validator },
+                new WarningPreInstallationProtector(new IWarningPreInstallProtector[] { new PendingRebootProtector(rebootPending), signature }));
 
             await checker.StartCheckingInSilentAsync(Array.Empty<DeviceDataBundle>());
             Assert.Equal(WinExitCodes.RebootRequired, checker.ExitCodeOnFailure);
@@ -184,7 +191,7 @@ namespace Installer.Tests.App
             validator.Prepared = false;
             await checker.StartCheckingInSilentAsync(Array.Empty<DeviceDataBundle>());
             Assert.Equal(WinExitCodes.Failure, checker.ExitCodeOnFailure);
-            Assert.Equal(1, reboot.Runs);
+            Assert.Equal(1, rebootPending.Runs);
         }
 
         [Fact]
