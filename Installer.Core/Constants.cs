@@ -6,7 +6,7 @@ namespace Installer.Core
     public static class Constants
     {
         /// <summary>
-        /// Lower case; callers compare it case-sensitively with Path.GetExtension.
+        /// Lower case: the app's MSI installer compares it case-sensitively with Path.GetExtension.
         /// </summary>
         public static string MsiExtension => ".msi";
 

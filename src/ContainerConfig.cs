@@ -40,7 +40,7 @@ namespace Installer
             var builder = new ContainerBuilder();
 
             // Collections whose order matters, the build flavours and the stateful services are
-            // registered below on their own.
+            // registered below on their own; the list rows (IDisplayableComponent) are built by their collector.
             var separatelyRegistered = new[]
             {
                 typeof(IComponentsCollector), typeof(IAfterTermsAgreeViewSelector), typeof(IViewOnInstallStartSelector),

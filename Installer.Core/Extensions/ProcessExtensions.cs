@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Installer.Core.Models.Enums;
 using Installer.Core.Utilities.Logging;
 
 namespace Installer.Core.Extensions
@@ -9,10 +10,6 @@ namespace Installer.Core.Extensions
     /// </summary>
     public static class ProcessExtensions
     {
-        private const int ErrorSuccess = 0;
-        private const int ErrorSuccessRebootInitiated = 1641;
-        private const int ErrorSuccessRebootRequired = 3010;
-
         /// <summary>
         /// True when the process has exited with a success code (0, or the Windows "success, reboot required/initiated" codes).
         /// </summary>
@@ -25,7 +22,8 @@ namespace Installer.Core.Extensions
                     return false;
                 }
 
-                return process.ExitCode is ErrorSuccess or ErrorSuccessRebootRequired or ErrorSuccessRebootInitiated;
+                return (WinExitCodes)process.ExitCode is WinExitCodes.Success or WinExitCodes.RebootRequired
+                    or WinExitCodes.ERROR_SUCCESS_REBOOT_INITIATED;
             }
             catch (Exception e)
             {

@@ -34,6 +34,7 @@ namespace Installer.ViewModels.InstallerStages
 
         private readonly ConsentStageModel _consentStageModel;
         private readonly ICollection<IComponent> _components;
+        private readonly ICommand _openLinkCmd;
 
         public ConsentStageViewModel(ConsentType consentType, ICollection<IComponent> components = null)
         {
@@ -44,7 +45,7 @@ namespace Installer.ViewModels.InstallerStages
             AcceptConsentCmd = new AsyncCommand(() => AnswerConsentAsync(true));
             DeclineConsentCmd = new AsyncCommand(() => AnswerConsentAsync(false));
             SwitchDetailedTextVisibilityCmd = new RelayCommand(() => IsDetailedTextVisible = !IsDetailedTextVisible);
-            OpenLinkCmd = new RelayCommand<string>(_browserLinkOpener.OpenLinkInBrowser);
+            _openLinkCmd = new RelayCommand<string>(_browserLinkOpener.OpenLinkInBrowser);
         }
 
         public override LoadingBarStepType AssignedBarStepType => LoadingBarStepType.PreInstall;
@@ -81,14 +82,13 @@ namespace Installer.ViewModels.InstallerStages
         public ICommand AcceptConsentCmd { get; }
         public ICommand DeclineConsentCmd { get; }
         public ICommand SwitchDetailedTextVisibilityCmd { get; }
-        public ICommand OpenLinkCmd { get; }
         #endregion
 
         private List<Inline> CreateConsentTextInlines()
         {
             return _consentStageModel.TextParts
                 .Select(part => IsWebAddress(part)
-                    ? new Hyperlink(new Run(part)) { Command = OpenLinkCmd, CommandParameter = part }
+                    ? new Hyperlink(new Run(part)) { Command = _openLinkCmd, CommandParameter = part }
                     : (Inline)new Run(part))
                 .ToList();
         }

@@ -104,6 +104,7 @@ namespace Installer.ViewModels.InstallerStages
                 return new StartOverStageViewModel(isAnyDeviceCorrupted: true, wasAttemptToRepair: false);
             }
 
+            // A new user has none of the package vendor's drivers in use yet.
             DeviceOperationType scenario = await _scenarioPreDefiner.GetPotentialScenarioAsync().ConfigureAwait(true);
             if (scenario != DeviceOperationType.NewUserInstall && !_argsParserService.ParsedSwitches.Overwrite && await IsSameDriverInstalledAsync())
             {
@@ -121,9 +122,8 @@ namespace Installer.ViewModels.InstallerStages
         {
             ICollection<DeviceDataBundle> devicesWithDriver = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
 
-            return devicesWithDriver.Count > 0
-                   && devicesWithDriver.All(d => d.InfUsedByDevice?.DriverVersion != null
-                                                 && d.InfUsedByDevice.DriverVersion == d.MatchingInstallerInf?.DriverVersion);
+            return devicesWithDriver.All(d => d.InfUsedByDevice?.DriverVersion != null
+                                          && d.InfUsedByDevice.DriverVersion == d.MatchingInstallerInf?.DriverVersion);
         }
     }
 }

@@ -44,42 +44,19 @@ namespace Installer.Tests.App
             public void Log(string message) => Lines.Add(message);
         }
 
-        private class FakeDevice : IDevice
-        {
-            public FakeDevice(string name) => DisplayName = name;
-            public string DisplayName { get; }
-            public string InstanceId => null;
-            public IReadOnlyList<string> HardwareIds => Array.Empty<string>();
-            public string ClassName => "Display";
-            public uint ProblemCode => 0;
-        }
-
-        private class FakeInf : IInfFile
-        {
-            public FakeInf(string fullPath, string publishedName)
-            {
-                FullPath = fullPath;
-                PublishedName = publishedName;
-            }
-
-            public string FullPath { get; }
-            public string PublishedName { get; }
-            public string ClassName => "Display";
-            public string Provider => "Example";
-            public Version DriverVersion => new Version(1, 0);
-            public string CatalogFilePath => null;
-            public IReadOnlyCollection<string> HardwareIds => Array.Empty<string>();
-            public string GetDeviceDescription(string hardwareId) => null;
-        }
-
         private readonly FakeProcessWrappers _process = new FakeProcessWrappers();
         private readonly FakeDetailsLogger _details = new FakeDetailsLogger();
 
         private static DeviceDataBundle Bundle(string name, string packageInf, string publishedNameInUse = null)
         {
-            return new DeviceDataBundle(new FakeDevice(name),
-                                        packageInf == null ? null : new FakeInf(packageInf, null),
-                                        new FakeInf(@"C:\Windows\INF\x.inf", publishedNameInUse));
+            return new DeviceDataBundle(new Device(name, null, Array.Empty<string>(), "Display", 0),
+                                        packageInf == null ? null : Inf(packageInf, null),
+                                        Inf(@"C:\Windows\INF\x.inf", publishedNameInUse));
+        }
+
+        private static InfFile Inf(string fullPath, string publishedName)
+        {
+            return new InfFile(fullPath, publishedName, "Display", "Example", new Version(1, 0), null, new Dictionary<string, string>());
         }
 
         private Task<IOperationResult> RunAsync(DeviceOperationType type, params DeviceDataBundle[] devices)

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Services.Collectors.DeviceBundleCollector;
-using Installer.Core.Services.CommandLineArgsParser;
 using Installer.Core.Services.Locators.ExtrasLocator;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
@@ -18,6 +17,7 @@ using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtector
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtector;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtector.Helpers;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtector.Protectors;
+using Installer.Tests.App.Fakes;
 using Installer.ViewModels.InstallerStages;
 using Xunit;
 
@@ -29,15 +29,6 @@ namespace Installer.Tests.App
 
         public void Dispose() => _folder.Delete(true);
 
-        private class FakeDevice : IDevice
-        {
-            public string DisplayName => "Display adapter";
-            public string InstanceId => null;
-            public IReadOnlyList<string> HardwareIds => Array.Empty<string>();
-            public string ClassName => "Display";
-            public uint ProblemCode { get; set; }
-        }
-
         private class FakeCollector : IDeviceBundleCollector
         {
             private readonly AsyncLazy<ICollection<DeviceDataBundle>> _devices;
@@ -47,12 +38,6 @@ namespace Installer.Tests.App
             public AsyncLazy<ICollection<DeviceDataBundle>> IntelDisplayDevicesSupportedByInstallerWithDriversInUse => _devices;
             public AsyncLazy<ICollection<DeviceDataBundle>> AudioDevicesSupportedByInstallerWithDriverInUse => _devices;
             public void Reset() { }
-        }
-
-        private class FakeArgs : IArgsParserService
-        {
-            public FakeArgs(params string[] args) => ParsedSwitches = ArgsParserService.Parse(args);
-            public ParsedSwitches ParsedSwitches { get; }
         }
 
         private class FakeVerifier : IFileSignatureVerifier
@@ -115,7 +100,7 @@ namespace Installer.Tests.App
                 new Dictionary<string, string>(), new[] { destinationDirId });
 
         private static DeviceDataBundle Bundle(IInfFile package, IInfFile inUse = null, uint problemCode = 0) =>
-            new DeviceDataBundle(new FakeDevice { ProblemCode = problemCode }, package, inUse);
+            new DeviceDataBundle(new Device("Display adapter", null, Array.Empty<string>(), "Display", problemCode), package, inUse);
 
         private const int Dch = 13;
         private const int Legacy = 11;
@@ -162,8 +147,8 @@ namespace Installer.Tests.App
             File.WriteAllText(catalog, string.Empty);
             var devices = new[] { Bundle(Inf("a.inf", Dch, catalog)) };
 
-            Assert.True(await new DriverSignatureProtector(new FakeArgs(), new FakeVerifier()).IsProtectionBrokenAsync(devices));
-            Assert.False(await new DriverSignatureProtector(new FakeArgs("--unsigned"), new FakeVerifier()).IsProtectionBrokenAsync(devices));
+            Assert.True(await new DriverSignatureProtector(new FakeWindows(), new FakeVerifier()).IsProtectionBrokenAsync(devices));
+            Assert.False(await new DriverSignatureProtector(new FakeWindows("--unsigned"), new FakeVerifier()).IsProtectionBrokenAsync(devices));
         }
 
         [Fact]
@@ -172,8 +157,8 @@ namespace Installer.Tests.App
             File.WriteAllText(Path.Combine(_folder.FullName, "unsigned-setup.exe"), string.Empty);
             var locator = new FakeExtrasLocator { Directory = _folder };
 
-            Assert.True(await new ExtrasSignatureProtector(new FakeArgs(), locator, new FakeVerifier()).IsProtectionBrokenAsync(Array.Empty<DeviceDataBundle>()));
-            Assert.False(await new ExtrasSignatureProtector(new FakeArgs("--noExtras"), locator, new FakeVerifier()).IsProtectionBrokenAsync(Array.Empty<DeviceDataBundle>()));
+            Assert.True(await new ExtrasSignatureProtector(new FakeWindows(), locator, new FakeVerifier()).IsProtectionBrokenAsync(Array.Empty<DeviceDataBundle>()));
+            Assert.False(await new ExtrasSignatureProtector(new FakeWindows("--noExtras"), locator, new FakeVerifier()).IsProtectionBrokenAsync(Array.Empty<DeviceDataBundle>()));
         }
 
         [Fact]

@@ -4,12 +4,11 @@ using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Models.Results;
 using Installer.Core.Services.Collectors.DeviceBundleCollector;
-using Installer.Core.Services.CommandLineArgsParser;
-using Installer.Services.ApplicationServices.AppCloser;
 using Installer.Services.ApplicationServices.SpecialModeServices.SpecialModeExecutor;
 using Installer.Services.ApplicationServices.SpecialModeServices.SpecialModeFinder;
 using Installer.Services.BehaviourExecutor;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors;
+using Installer.Tests.App.Fakes;
 using Xunit;
 using OperationResult = Installer.Core.Models.Enums.OperationResult;
 
@@ -17,12 +16,6 @@ namespace Installer.Tests.App
 {
     public class SpecialModesTests
     {
-        private class FakeArgsParser : IArgsParserService
-        {
-            public FakeArgsParser(params string[] args) => ParsedSwitches = ArgsParserService.Parse(args);
-            public ParsedSwitches ParsedSwitches { get; }
-        }
-
         private class FakeBundleCollector : IDeviceBundleCollector
         {
             private static AsyncLazy<ICollection<DeviceDataBundle>> None() => new AsyncLazy<ICollection<DeviceDataBundle>>(() => Task.FromResult<ICollection<DeviceDataBundle>>(new List<DeviceDataBundle>()));
@@ -61,19 +54,14 @@ namespace Installer.Tests.App
             public void Dispose() => Disposed = true;
         }
 
-        private class FakeAppCloser : IAppCloser
-        {
-            public List<WinExitCodes> Codes { get; } = new List<WinExitCodes>();
-            public void CloseApp(bool andWindow = true, WinExitCodes exitCode = WinExitCodes.Failure, bool andRestart = false) => Codes.Add(exitCode);
-        }
-
         private readonly FakeChecker _checker = new FakeChecker();
         private readonly FakeBehaviourExecutor _behaviourExecutor = new FakeBehaviourExecutor();
-        private readonly FakeAppCloser _appCloser = new FakeAppCloser();
+        private FakeWindows _windows;
 
         private Task RunAsync(params string[] args)
         {
-            var executor = new SpecialModeExecutor(new FakeArgsParser(args), new FakeBundleCollector(), _checker, () => _behaviourExecutor, _appCloser);
+            _windows = new FakeWindows(args);
+            var executor = new SpecialModeExecutor(_windows, new FakeBundleCollector(), _checker, () => _behaviourExecutor, _windows);
             return executor.ExecuteAsync();
         }
 
@@ -88,7 +76,7 @@ namespace Installer.Tests.App
         [InlineData(false)]
         public void Finder_WantsSpecialModeForSilentAndKnownAutoInstallValues(bool expected, params string[] args)
         {
-            Assert.Equal(expected, new SpecialModeFinder(new FakeArgsParser(args)).IsAnySpecialModeToExecute());
+            Assert.Equal(expected, new SpecialModeFinder(new FakeWindows(args)).IsAnySpecialModeToExecute());
         }
 
         [Theory]
@@ -104,7 +92,7 @@ namespace Installer.Tests.App
 
             Assert.Equal(expectedOperation, _behaviourExecutor.RanOperation);
             Assert.True(_behaviourExecutor.Disposed);
-            Assert.Equal(new[] { expectedCode }, _appCloser.Codes);
+            Assert.Equal(new[] { expectedCode }, _windows.ExitCodes);
         }
 
         [Fact]
@@ -115,7 +103,7 @@ namespace Installer.Tests.App
             await RunAsync("--silentMode");
 
             Assert.Null(_behaviourExecutor.RanOperation);
-            Assert.Equal(new[] { WinExitCodes.DriverDigitalSignatureMissing }, _appCloser.Codes);
+            Assert.Equal(new[] { WinExitCodes.DriverDigitalSignatureMissing }, _windows.ExitCodes);
         }
 
         [Theory]
@@ -126,7 +114,7 @@ namespace Installer.Tests.App
             await RunAsync("/autoInstallMode", value);
 
             Assert.Null(_behaviourExecutor.RanOperation);
-            Assert.Equal(new[] { expectedCode }, _appCloser.Codes);
+            Assert.Equal(new[] { expectedCode }, _windows.ExitCodes);
         }
     }
 }

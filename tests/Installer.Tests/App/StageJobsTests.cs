@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
@@ -64,11 +63,13 @@ namespace Installer.Tests.App
             (T)typeof(ProgressBarViewModel).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(progress);
 
         [Theory]
-        [InlineData(true, nameof(UninstallStageViewModel))]
-        [InlineData(false, nameof(ErrorStageViewModel))]
-        public async Task Preparing_UninstallSwitchOffersTheDevicesWithTheDriverOrEndsOnAnError(bool vendorDriverInUse, string expected)
+        [InlineData(new[] { "--uninstall" }, true, nameof(UninstallStageViewModel))]
+        [InlineData(new[] { "--uninstall" }, false, nameof(ErrorStageViewModel))]
+        [InlineData(new string[0], true, nameof(StartOverStageViewModel))]
+        [InlineData(new[] { "--overwrite" }, true, nameof(UpdateStageViewModel))]
+        public async Task Preparing_UninstallsOrStartsOverOnTheSameDriverOrUpdates(string[] switches, bool vendorDriverInUse, string expected)
         {
-            var windows = new FakeWindows("--uninstall") { InUse = vendorDriverInUse ? FakeWindows.Inf("Vendor") : null };
+            var windows = new FakeWindows(switches) { InUse = vendorDriverInUse ? FakeWindows.Inf("Vendor") : null };
             windows.Build();
 
             await MainWindowViewModel.Instance.DisplayStageAsync(new PreparingDriversStageViewModel());

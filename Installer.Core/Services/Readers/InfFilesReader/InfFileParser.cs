@@ -110,21 +110,8 @@ namespace Installer.Core.Services.Readers.InfFilesReader
 
         private static string StripComment(string line)
         {
-            var inQuotes = false;
-
-            for (var i = 0; i < line.Length; i++)
-            {
-                if (line[i] == '"')
-                {
-                    inQuotes = !inQuotes;
-                }
-                else if (line[i] == ';' && !inQuotes)
-                {
-                    return line.Substring(0, i);
-                }
-            }
-
-            return line;
+            var commentIndex = IndexOutsideQuotes(line, ';');
+            return commentIndex >= 0 ? line.Substring(0, commentIndex) : line;
         }
 
         /// <summary>

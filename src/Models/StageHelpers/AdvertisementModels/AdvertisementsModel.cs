@@ -1,12 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
-using Installer.Core.Models;
 using Installer.Core.Services.Readers.AdvertsReader;
 using Installer.Core.Services.Readers.AdvertsReader.AdvertsImagesReader;
-using Installer.Core.Utilities.Logging;
 using Installer.Models.Enums;
 
 namespace Installer.Models.StageHelpers.AdvertisementModels
@@ -45,14 +42,14 @@ namespace Installer.Models.StageHelpers.AdvertisementModels
         public AdvertImageModel CurrentAdvertImageModel { get; private set; }
 
         /// <summary>
-        /// Waits for the readers started at app start. A reader that fails leaves its list empty, so this never throws.
+        /// Waits for the readers started at app start. A reader that fails logs it and gives an empty list.
         /// </summary>
         public static async Task<AdvertisementsModel> CreateAsync()
         {
-            var images = await ReadAsync(() => ContainerConfig.Container.Resolve<IAdvertsImagesReader>().AdvertImageModels).ConfigureAwait(false);
-            var facts = await ReadAsync(() => ContainerConfig.Container.Resolve<IAdvertsFactsReader>().AdvertFactModels).ConfigureAwait(false);
+            ICollection<AdvertImageModel> images = await ContainerConfig.Container.Resolve<IAdvertsImagesReader>().AdvertImageModels;
+            ICollection<AdvertFactModel> facts = await ContainerConfig.Container.Resolve<IAdvertsFactsReader>().AdvertFactModels;
 
-            return new AdvertisementsModel(images, facts);
+            return new AdvertisementsModel(images.ToList(), facts.ToList());
         }
 
         public void SetAdvertsToFirstAvailableElements()
@@ -78,20 +75,6 @@ namespace Installer.Models.StageHelpers.AdvertisementModels
             {
                 _factIndex = (_factIndex + 1) % _facts.Count;
                 CurrentAdvertFact = _facts[_factIndex];
-            }
-        }
-
-        private static async Task<IList<T>> ReadAsync<T>(Func<AsyncLazy<ICollection<T>>> getModels)
-        {
-            try
-            {
-                ICollection<T> models = await getModels();
-                return models?.Where(m => m != null).ToList() ?? new List<T>();
-            }
-            catch (Exception e)
-            {
-                Logger.Exception(e, "Something went wrong while reading the adverts.");
-                return new List<T>();
             }
         }
     }

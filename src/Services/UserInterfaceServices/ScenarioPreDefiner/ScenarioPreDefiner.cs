@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Services.Collectors.DeviceBundleCollector;
 using Installer.Core.Utilities.Logging;
@@ -14,8 +13,6 @@ namespace Installer.Services.UserInterfaceServices.ScenarioPreDefiner
     /// </summary>
     public class ScenarioPreDefiner : IScenarioPreDefiner
     {
-        private const string DisplayClassName = "Display";
-
         private readonly IDeviceBundleCollector _deviceBundleCollector;
         private readonly Lazy<Task<DeviceOperationType>> _potentialScenario;
 
@@ -34,9 +31,9 @@ namespace Installer.Services.UserInterfaceServices.ScenarioPreDefiner
         {
             try
             {
-                var bundles = await _deviceBundleCollector.DisplayAndOtherDevicesSupportedByInstaller;
+                var displayDevicesWithVendorDriver = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
 
-                return bundles.Any(UsesVendorDisplayDriver)
+                return displayDevicesWithVendorDriver.Any()
                     ? DeviceOperationType.Install
                     : DeviceOperationType.NewUserInstall;
             }
@@ -47,14 +44,6 @@ namespace Installer.Services.UserInterfaceServices.ScenarioPreDefiner
 
             // A new user sees every consent, so nothing is taken as agreed unseen.
             return DeviceOperationType.NewUserInstall;
-        }
-
-        private static bool UsesVendorDisplayDriver(DeviceDataBundle bundle)
-        {
-            return string.Equals(bundle.Device?.ClassName, DisplayClassName, StringComparison.OrdinalIgnoreCase)
-                   && bundle.InfUsedByDevice != null
-                   && bundle.MatchingInstallerInf != null
-                   && string.Equals(bundle.InfUsedByDevice.Provider, bundle.MatchingInstallerInf.Provider, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

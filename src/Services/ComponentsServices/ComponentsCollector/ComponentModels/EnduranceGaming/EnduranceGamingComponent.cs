@@ -48,7 +48,6 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         public Version Version => _version ?? (_version = _appInstallerVersionCollector.Collect(InstallerPath));
         public string Link => Lang.Link_EnduranceGaming;
         public bool IsCheckboxBlocked { get; set; }
-        public int? DisplaySequence => 4;
         public IOperationResult ComponentResult { get; set; }
         /// <summary>
         /// Installed after the control app, which its possibility check requires.

@@ -16,7 +16,6 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         string Link { get; }
 
         bool IsCheckboxBlocked { get; set; }
-        int? DisplaySequence { get; }
 
         bool CanDisplayOnUi();
     }

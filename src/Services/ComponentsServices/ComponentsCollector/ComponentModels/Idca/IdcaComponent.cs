@@ -46,7 +46,6 @@ namespace Installer.Services.ComponentsServices.ComponentsCollector.ComponentMod
         public Version Version => _version ?? (_version = _appInstallerVersionCollector.Collect(InstallerPath));
         public string Link => Lang.Link_ComputingImprovementProgram;
         public bool IsCheckboxBlocked { get; set; }
-        public int? DisplaySequence => 5;
         public IOperationResult ComponentResult { get; set; }
         public Type[] OtherComponentsNeeded => Array.Empty<Type>();
 
