@@ -98,7 +98,6 @@ namespace Installer
             builder.RegisterType<DriverSignatureProtector>().As<IWarningPreInstallProtector>().SingleInstance();
             builder.RegisterType<ExtrasSignatureProtector>().As<IWarningPreInstallProtector>().SingleInstance();
             builder.RegisterType<DeviceProblemValidator>().As<IDeviceValidator>().SingleInstance();
-            builder.RegisterType<DriverMissingValidator>().As<IDeviceValidator>().SingleInstance();
 
             // The checkers keep the result of one run.
             builder.RegisterType<PreInstallUiModeChecker>().As<IPreInstallUiModeChecker>().InstancePerDependency();

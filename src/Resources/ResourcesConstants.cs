@@ -8,8 +8,7 @@ namespace Installer.Resources
     /// <summary>
     /// The art files in src/Resources. Images are WPF resources, loaded once and frozen so any
     /// thread may use them; the video is copied beside the executable, because MediaPlayer cannot
-    /// open resources inside the assembly. (The bundled font, Resources/DefaultFont.ttf, is found
-    /// by family name; see FontFamilyReader.)
+    /// open resources inside the assembly.
     /// </summary>
     public static class ResourcesConstants
     {

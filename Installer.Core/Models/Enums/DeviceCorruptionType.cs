@@ -5,7 +5,6 @@ namespace Installer.Core.Models.Enums
     /// </summary>
     public enum DeviceCorruptionType
     {
-        DeviceProblem,
-        DriverMissing
+        DeviceProblem
     }
 }

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Models.Results;
+using Installer.Core.Resources.Languages;
 using Installer.Core.Services.GeneralHelpers.SystemHelpers;
 using Installer.Core.Services.LoggingServices;
 using Installer.Core.Utilities.Logging;
@@ -17,10 +19,11 @@ namespace Installer.Services.BehaviourExecutor
 {
     /// <summary>
     /// Runs the driver operation with the Windows driver tool pnputil.
-    /// Installation and Repair add the package INF matching the devices and install it; CleanInstall first removes the
-    /// driver package the devices use now, then installs; Uninstall removes the driver package each device uses.
+    /// Installation adds the package INF matching the devices and installs it; Repair and CleanInstall first remove the
+    /// driver package the devices use now, then install (pnputil does not reinstall a driver of the same rank);
+    /// Uninstall removes the driver package each device uses. Only driver-store packages (oemNN.inf) are removed.
     /// pnputil installs a package on every present device it matches and removes a package from every device using it,
-    /// so each distinct INF is installed once and each distinct package (oemNN.inf) removed once.
+    /// so each distinct INF is installed once and each distinct package removed once.
     /// The steps stop at the first failure, whose exit code is returned as <see cref="DriverResult.WinApiReturnCode"/>.
     /// </summary>
     public class BehaviourExecutor : IBehaviourExecutor
@@ -31,6 +34,7 @@ namespace Installer.Services.BehaviourExecutor
         private const int ErrorNoMoreItems = 259;
         private const int ErrorSuccessRebootRequired = 3010;
 
+        private static readonly Regex DriverStorePackageName = new Regex(@"^oem\d+\.inf$", RegexOptions.IgnoreCase);
         private static readonly string PnpUtilPath = Path.Combine(Environment.SystemDirectory, "pnputil.exe");
 
         private readonly IProcessWrappers _processWrappers;
@@ -80,14 +84,14 @@ namespace Installer.Services.BehaviourExecutor
                         case ErrorSuccess:
                             break;
                         case ErrorNoMoreItems:
-                            _installationDetailsLogger.Log("No device needed this driver package; nothing was changed.");
+                            _installationDetailsLogger.Log(Lang.DriverOperation_NothingChangedLabel);
                             break;
                         case ErrorSuccessRebootRequired:
-                            _installationDetailsLogger.Log("A restart is required to complete the operation.");
+                            _installationDetailsLogger.Log(Lang.DriverOperation_RebootRequiredLabel);
                             reboot = RebootType.RequiredLater;
                             break;
                         default:
-                            _installationDetailsLogger.Log($"The driver operation failed with code {result.ExitCode}.");
+                            _installationDetailsLogger.Log($"{Lang.DriverOperation_FailedWithCodeLabel} {result.ExitCode}");
                             return new DriverResult(OperationResult.Failure, reboot, result.ExitCode);
                     }
                 }
@@ -119,18 +123,18 @@ namespace Installer.Services.BehaviourExecutor
         }
 
         /// <summary>
-        /// The pnputil runs in order: removals first (Uninstall, CleanInstall), then installs (Installation, Repair, CleanInstall).
+        /// The pnputil runs in order: removals first (Uninstall, Repair, CleanInstall), then installs (Installation, Repair, CleanInstall).
         /// </summary>
         private static List<(string Arguments, string DetailLine)> CreateSteps(ICollection<DeviceDataBundle> devices, DeviceOperationType deviceOperationType)
         {
-            bool removes = deviceOperationType is DeviceOperationType.Uninstall or DeviceOperationType.CleanInstall;
+            bool removes = deviceOperationType is DeviceOperationType.Uninstall or DeviceOperationType.Repair or DeviceOperationType.CleanInstall;
             bool installs = deviceOperationType is DeviceOperationType.Installation or DeviceOperationType.Repair or DeviceOperationType.CleanInstall;
             if (!removes && !installs)
             {
                 throw new InvalidEnumArgumentException($"The driver operation {deviceOperationType} is not supported.");
             }
 
-            // A clean install touches only devices it can install again.
+            // A repair or clean install touches only devices it can install again.
             IEnumerable<DeviceDataBundle> bundles = installs
                 ? devices.Where(b => !string.IsNullOrEmpty(b.MatchingInstallerInf?.FullPath))
                 : devices;
@@ -138,18 +142,19 @@ namespace Installer.Services.BehaviourExecutor
             var steps = new List<(string Arguments, string DetailLine)>();
             if (removes)
             {
-                // Inbox drivers have no published name and cannot be removed.
+                // A system driver (e.g. display.inf, hdaudio.inf) is published under its own name and cannot be removed;
+                // only driver-store packages (oemNN.inf) are.
                 steps.AddRange(bundles
-                    .Where(b => !string.IsNullOrEmpty(b.InfUsedByDevice?.PublishedName))
+                    .Where(b => DriverStorePackageName.IsMatch(b.InfUsedByDevice?.PublishedName ?? string.Empty))
                     .GroupBy(b => b.InfUsedByDevice.PublishedName, StringComparer.OrdinalIgnoreCase)
-                    .Select(g => ($"/delete-driver {g.Key} /uninstall /force", $"Removing {g.Key} from {DeviceNames(g)}")));
+                    .Select(g => ($"/delete-driver {g.Key} /uninstall /force", $"{Lang.DriverOperation_RemovingLabel} {g.Key}: {DeviceNames(g)}")));
             }
 
             if (installs)
             {
                 steps.AddRange(bundles
                     .GroupBy(b => b.MatchingInstallerInf.FullPath, StringComparer.OrdinalIgnoreCase)
-                    .Select(g => ($"/add-driver \"{g.Key}\" /install", $"Installing {Path.GetFileName(g.Key)} on {DeviceNames(g)}")));
+                    .Select(g => ($"/add-driver \"{g.Key}\" /install", $"{Lang.DriverOperation_InstallingLabel} {Path.GetFileName(g.Key)}: {DeviceNames(g)}")));
             }
 
             return steps;

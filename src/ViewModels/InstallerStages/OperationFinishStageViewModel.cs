@@ -4,11 +4,13 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using Autofac;
+using Installer.Core.Models.Enums;
 using Installer.Core.Resources.Languages;
 using Installer.Core.Utilities.Logging;
 using Installer.Models.Enums;
 using Installer.Models.InstallationStages;
 using Installer.MVVM.Common;
+using Installer.Services.ApplicationServices.AppCloser;
 using Installer.Services.UserInterfaceServices.Helpers;
 using Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices;
 using Installer.Services.UserInterfaceServices.ViewModelServices.OperationFinishStageViewModelServices.Helpers;
@@ -18,7 +20,7 @@ namespace Installer.ViewModels.InstallerStages
 {
     /// <summary>
     /// Finish screen: the outcome of the operation, the components with their results and the
-    /// ways out (finish or close, open the log, reboot with automatic install, download centre).
+    /// ways out (finish or close, open the log, reboot now, reboot with automatic install, download centre).
     /// It may be built off the UI thread.
     /// </summary>
     public class OperationFinishStageViewModel : BaseViewModel
@@ -29,6 +31,7 @@ namespace Installer.ViewModels.InstallerStages
         private readonly IAutoRebootDefiner _autoRebootDefiner = ContainerConfig.Container.Resolve<IAutoRebootDefiner>();
         private readonly ILogFileOpener _logFileOpener = ContainerConfig.Container.Resolve<ILogFileOpener>();
         private readonly IBrowserLinkOpener _browserLinkOpener = ContainerConfig.Container.Resolve<IBrowserLinkOpener>();
+        private readonly IAppCloser _appCloser = ContainerConfig.Container.Resolve<IAppCloser>();
 
         private readonly OperationFinishModel _operationFinishModel;
         private bool _areDetailsDisplayed;
@@ -44,6 +47,8 @@ namespace Installer.ViewModels.InstallerStages
             ShowDetailsCmd = new RelayCommand(() => AreDetailsDisplayed = !AreDetailsDisplayed);
             OpenErrorLogCmd = new AsyncCommand(_logFileOpener.OpenLogFileAsync);
             RebootWithAutoInstallCmd = new AsyncCommand(RebootWithAutoInstallAsync);
+            // As the reboot button of the error stage: the operation is complete once the machine restarts.
+            RebootNowCmd = new RelayCommand(() => _appCloser.CloseApp(andWindow: true, WinExitCodes.CompleteOperation, andRestart: true));
             OpenDownloadCenterCmd = new RelayCommand(() => _browserLinkOpener.OpenLinkInBrowser(Lang.Link_DownloadCenter));
         }
 
@@ -80,6 +85,8 @@ namespace Installer.ViewModels.InstallerStages
 
         public bool IsRebootWithAutoInstallButtonVisible => _operationFinishModel.IsRebootWithAutoInstallButtonVisible;
 
+        public bool IsRebootRequired => _operationFinishModel.IsRebootRequired;
+
         public bool IsDownloadCenterBtnVisible => _operationFinishModel.IsIntelDownloadCenterVisible;
 
         public bool IsIgccNextCheckboxVisible => _operationFinishModel.IsIgccNextCheckboxVisible;
@@ -112,6 +119,7 @@ namespace Installer.ViewModels.InstallerStages
         public ICommand ShowDetailsCmd { get; }
         public ICommand OpenErrorLogCmd { get; }
         public ICommand RebootWithAutoInstallCmd { get; }
+        public ICommand RebootNowCmd { get; }
         public ICommand OpenDownloadCenterCmd { get; }
         #endregion
 

@@ -91,17 +91,13 @@ namespace Installer.ViewModels.InstallerStages
                 return new UninstallStageViewModel(devicesWithDriver.Select(d => new DeviceToUninstall(d)).ToList());
             }
 
-            // The pre-install checks stop on their first failure, whose stage replaces the next one.
+            // The pre-install checks stop on their first failure, whose stage (an error stage, or the start-over stage for a
+            // corrupted device) replaces the next one.
             StatusMessage = _preInstallUiModeChecker.UiStatusBarMessage;
             await _preInstallUiModeChecker.StartCheckingWithUIAsync(devices).ConfigureAwait(true);
             if (_preInstallUiModeChecker.ViewModelOnFailure != null)
             {
                 return _preInstallUiModeChecker.ViewModelOnFailure;
-            }
-
-            if (_preInstallUiModeChecker.IsAnyDeviceCorrupted)
-            {
-                return new StartOverStageViewModel(isAnyDeviceCorrupted: true, wasAttemptToRepair: false);
             }
 
             // A new user has none of the package vendor's drivers in use yet.

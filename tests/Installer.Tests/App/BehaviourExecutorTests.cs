@@ -1,51 +1,30 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
+using System.Linq;
 using System.Threading.Tasks;
+using Autofac;
 using Installer.Core.Models;
 using Installer.Core.Models.Enums;
 using Installer.Core.Models.Results;
-using Installer.Core.Services.GeneralHelpers.SystemHelpers;
-using Installer.Core.Services.LoggingServices;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
-using Installer.Core.Utilities.Logging;
 using Installer.Services.BehaviourExecutor;
+using Installer.Tests.App.Fakes;
 using Xunit;
 using OperationResult = Installer.Core.Models.Enums.OperationResult;
 
 namespace Installer.Tests.App
 {
+    /// <summary>
+    /// The driver operation as the container builds it; only pnputil (the process runner) is faked.
+    /// </summary>
+    [Collection("Container")]
     public class BehaviourExecutorTests
     {
         private const string InfA = @"C:\pkg\a.inf";
         private const string InfB = @"C:\pkg\b.inf";
 
-        private class FakeProcessWrappers : IProcessWrappers
-        {
-            public List<string> Calls { get; } = new List<string>();
-            public int ExitCode { get; set; }
-            public Action OnRun { get; set; }
-
-            public Process StartProcess(ProcessStartInfo startInfo) => null;
-
-            public ProcessRunResult Run(string fileName, string arguments)
-            {
-                Calls.Add(arguments);
-                OnRun?.Invoke();
-                return new ProcessRunResult(ExitCode, string.Empty);
-            }
-        }
-
-        private class FakeDetailsLogger : IInstallationDetailsLogger
-        {
-            public List<string> Lines { get; } = new List<string>();
-            public void RegisterObserver(ILoggerObserver observer) { }
-            public void Log(string message) => Lines.Add(message);
-        }
-
-        private readonly FakeProcessWrappers _process = new FakeProcessWrappers();
-        private readonly FakeDetailsLogger _details = new FakeDetailsLogger();
+        private readonly FakeWindows _windows = new FakeWindows();
 
         private static DeviceDataBundle Bundle(string name, string packageInf, string publishedNameInUse = null)
         {
@@ -59,11 +38,18 @@ namespace Installer.Tests.App
             return new InfFile(fullPath, publishedName, "Display", "Example", new Version(1, 0), null, new Dictionary<string, string>());
         }
 
-        private Task<IOperationResult> RunAsync(DeviceOperationType type, params DeviceDataBundle[] devices)
+        private IBehaviourExecutor CreateExecutor() => _windows.Build().Resolve<IBehaviourExecutor>();
+
+        private async Task<IOperationResult> RunAsync(DeviceOperationType type, params DeviceDataBundle[] devices)
         {
-            var executor = new BehaviourExecutor(_process, _details);
-            return executor.ExecuteBehaviourAsync(devices, type);
+            using IBehaviourExecutor executor = CreateExecutor();
+            return await executor.ExecuteBehaviourAsync(devices, type);
         }
+
+        /// <summary>
+        /// The pnputil arguments, in the order they ran.
+        /// </summary>
+        private IEnumerable<string> PnpUtilCalls => _windows.Started.Select(s => s.Substring(s.IndexOf(' ') + 1));
 
         private static void AssertResult(IOperationResult result, OperationResult expected, RebootType reboot, int? code)
         {
@@ -73,35 +59,41 @@ namespace Installer.Tests.App
             Assert.Equal(code, driverResult.WinApiReturnCode);
         }
 
-        [Theory]
-        [InlineData(DeviceOperationType.Installation)]
-        [InlineData(DeviceOperationType.Repair)]
-        public async Task InstallAndRepair_InstallEachDistinctPackageInfOnce(DeviceOperationType type)
-        {
-            IOperationResult result = await RunAsync(type,
-                Bundle("GPU 1", InfA), Bundle("GPU 2", InfA), Bundle("Audio", InfB), Bundle("Other", null));
-
-            Assert.Equal(new[] { $"/add-driver \"{InfA}\" /install", $"/add-driver \"{InfB}\" /install" }, _process.Calls);
-            AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
-            Assert.Equal(2, _details.Lines.Count);
-        }
-
         [Fact]
-        public async Task CleanInstall_RemovesThePackageInUseThenInstalls()
+        public async Task Installation_InstallsEachDistinctPackageInfOnce()
         {
-            IOperationResult result = await RunAsync(DeviceOperationType.CleanInstall, Bundle("GPU", InfA, "oem5.inf"));
+            IOperationResult result = await RunAsync(DeviceOperationType.Installation,
+                Bundle("GPU 1", InfA, "oem5.inf"), Bundle("GPU 2", InfA), Bundle("Audio", InfB), Bundle("Other", null));
 
-            Assert.Equal(new[] { "/delete-driver oem5.inf /uninstall /force", $"/add-driver \"{InfA}\" /install" }, _process.Calls);
+            Assert.Equal(new[] { $"/add-driver \"{InfA}\" /install", $"/add-driver \"{InfB}\" /install" }, PnpUtilCalls);
             AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
         }
 
         [Fact]
-        public async Task Uninstall_RemovesEachPackageInUseOnceAndSkipsInboxDrivers()
+        public async Task Repair_RemovesThePackageInUseThenInstalls()
+        {
+            IOperationResult result = await RunAsync(DeviceOperationType.Repair, Bundle("GPU", InfA, "oem5.inf"));
+
+            Assert.Equal(new[] { "/delete-driver oem5.inf /uninstall /force", $"/add-driver \"{InfA}\" /install" }, PnpUtilCalls);
+            AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
+        }
+
+        [Fact]
+        public async Task CleanInstall_OverSystemDriversRemovesNothingAndInstalls()
+        {
+            IOperationResult result = await RunAsync(DeviceOperationType.CleanInstall, Bundle("GPU", InfA, "display.inf"), Bundle("Audio", InfB, "hdaudio.inf"));
+
+            Assert.Equal(new[] { $"/add-driver \"{InfA}\" /install", $"/add-driver \"{InfB}\" /install" }, PnpUtilCalls);
+            AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
+        }
+
+        [Fact]
+        public async Task Uninstall_RemovesEachPackageInUseOnceAndSkipsSystemDrivers()
         {
             IOperationResult result = await RunAsync(DeviceOperationType.Uninstall,
-                Bundle("GPU 1", InfA, "oem5.inf"), Bundle("GPU 2", InfA, "OEM5.INF"), Bundle("Basic", null, null));
+                Bundle("GPU 1", InfA, "oem5.inf"), Bundle("GPU 2", InfA, "OEM5.INF"), Bundle("Basic", null, "display.inf"));
 
-            Assert.Equal(new[] { "/delete-driver oem5.inf /uninstall /force" }, _process.Calls);
+            Assert.Equal(new[] { "/delete-driver oem5.inf /uninstall /force" }, PnpUtilCalls);
             AssertResult(result, OperationResult.Success, RebootType.NotRequired, null);
         }
 
@@ -110,14 +102,14 @@ namespace Installer.Tests.App
         {
             IOperationResult result = await RunAsync(DeviceOperationType.Installation, Bundle("Other", null, "oem5.inf"));
 
-            Assert.Empty(_process.Calls);
+            Assert.Empty(_windows.Started);
             AssertResult(result, OperationResult.NoDeviceForDriver, RebootType.NotRequired, null);
         }
 
         [Fact]
         public async Task RebootRequiredCode_IsSuccessWithRebootLater()
         {
-            _process.ExitCode = 3010;
+            _windows.ProcessExitCode = 3010;
 
             IOperationResult result = await RunAsync(DeviceOperationType.Installation, Bundle("GPU", InfA));
 
@@ -127,24 +119,24 @@ namespace Installer.Tests.App
         [Fact]
         public async Task FailureCode_StopsAndIsReturnedAsWinApiCode()
         {
-            _process.ExitCode = 1072;
+            _windows.ProcessExitCode = 1072;
 
             IOperationResult result = await RunAsync(DeviceOperationType.Installation, Bundle("GPU", InfA), Bundle("Audio", InfB));
 
-            Assert.Single(_process.Calls);
+            Assert.Single(_windows.Started);
             AssertResult(result, OperationResult.Failure, RebootType.NotRequired, 1072);
         }
 
         [Fact]
         public async Task CancelExecution_StopsBeforeTheNextStepWithOperationCanceled()
         {
-            using var executor = new BehaviourExecutor(_process, _details);
-            _process.OnRun = executor.CancelExecution;
+            using IBehaviourExecutor executor = CreateExecutor();
+            _windows.OnRun = executor.CancelExecution;
 
             await Assert.ThrowsAnyAsync<OperationCanceledException>(
                 () => executor.ExecuteBehaviourAsync(new[] { Bundle("GPU", InfA), Bundle("Audio", InfB) }, DeviceOperationType.Installation));
 
-            Assert.Single(_process.Calls);
+            Assert.Single(_windows.Started);
         }
     }
 }

@@ -9,7 +9,6 @@ using Installer.Models.Enums;
 using Installer.Models.InstallationStages;
 using Installer.Models.ServiceModels;
 using Installer.Models.StageHelpers;
-using Installer.Services.ApplicationServices.AppExitCodeSelector;
 using Installer.Services.ComponentsServices.ComponentsCollector;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.BlankGfxDriver;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.EnduranceGaming;
@@ -105,7 +104,7 @@ namespace Installer.Tests.App
             new object[] { DeviceOperationType.Uninstall, Result.Success, null, true, Lang.OperationCompleteView_UninstallComplete_Header, Lang.OperationCompleteView_ReboootRequired, LoadingBarStepType.Done },
             new object[] { DeviceOperationType.Repair, Result.Success, null, false, Lang.OperationCompleteView_RepairComplete_Header, Lang.OperationCompleteView_RepairComplete_Description, LoadingBarStepType.Done },
             new object[] { DeviceOperationType.CleanInstall, Result.Failure, 1072, false, Lang.ExceptionView_InstallationFailedHeader, 
-                $"{Lang.InstallationFailed_WinApi1072ErrorDescription}\n{Lang.ExceptionView_SystemErrorCodePrefix} 0x00000430\n{Lang.ExceptionView_InstallerExitCodePrefix} {new AppExitCodeSelector().GetExitCode(WinExitCodes.Failure)}.",
+                $"{Lang.InstallationFailed_WinApi1072ErrorDescription}\n{Lang.ExceptionView_SystemErrorCodePrefix} 0x00000430\n{Lang.ExceptionView_InstallerExitCodePrefix} 1.",
                 LoadingBarStepType.None }
         };
 

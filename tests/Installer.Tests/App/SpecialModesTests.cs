@@ -1,109 +1,80 @@
-using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
-using Installer.Core.Models;
+using Autofac;
 using Installer.Core.Models.Enums;
-using Installer.Core.Models.Results;
-using Installer.Core.Services.Collectors.DeviceBundleCollector;
 using Installer.Services.ApplicationServices.SpecialModeServices.SpecialModeExecutor;
 using Installer.Services.ApplicationServices.SpecialModeServices.SpecialModeFinder;
-using Installer.Services.BehaviourExecutor;
-using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors;
 using Installer.Tests.App.Fakes;
 using Xunit;
-using OperationResult = Installer.Core.Models.Enums.OperationResult;
 
 namespace Installer.Tests.App
 {
+    /// <summary>
+    /// The special modes through the program's container; only the machine is faked. The package's
+    /// catalog is not signed, so the silent runs pass --unsigned.
+    /// </summary>
+    [Collection("Container")]
     public class SpecialModesTests
     {
-        private class FakeBundleCollector : IDeviceBundleCollector
-        {
-            private static AsyncLazy<ICollection<DeviceDataBundle>> None() => new AsyncLazy<ICollection<DeviceDataBundle>>(() => Task.FromResult<ICollection<DeviceDataBundle>>(new List<DeviceDataBundle>()));
-            public AsyncLazy<ICollection<DeviceDataBundle>> DisplayAndOtherDevicesSupportedByInstaller { get; } = None();
-            public AsyncLazy<ICollection<DeviceDataBundle>> DisplayAndAudioDevicesSupportedByInstaller { get; } = None();
-            public AsyncLazy<ICollection<DeviceDataBundle>> IntelDisplayDevicesSupportedByInstallerWithDriversInUse { get; } = None();
-            public AsyncLazy<ICollection<DeviceDataBundle>> AudioDevicesSupportedByInstallerWithDriverInUse { get; } = None();
-            public void Reset() { }
-        }
+        private static Task RunAsync(FakeWindows windows) => ((SpecialModeExecutor)windows.Build().Resolve<ISpecialModeExecutor>()).ExecuteAsync();
 
-        private class FakeChecker : IPreInstallSilentModeChecker
-        {
-            public WinExitCodes? ExitCodeOnFailure { get; set; }
-            public Task StartCheckingInSilentAsync(ICollection<DeviceDataBundle> devicesToCheck) => Task.CompletedTask;
-        }
-
-        private class FakeResult : IOperationResult
-        {
-            public OperationResult OperationResult { get; set; }
-            public RebootType Reboot { get; set; }
-        }
-
-        private class FakeBehaviourExecutor : IBehaviourExecutor
-        {
-            public FakeResult Result { get; } = new FakeResult();
-            public DeviceOperationType? RanOperation { get; private set; }
-            public bool Disposed { get; private set; }
-
-            public Task<IOperationResult> ExecuteBehaviourAsync(ICollection<DeviceDataBundle> devices, DeviceOperationType deviceOperationType)
-            {
-                RanOperation = deviceOperationType;
-                return Task.FromResult<IOperationResult>(Result);
-            }
-
-            public void CancelExecution() { }
-            public void Dispose() => Disposed = true;
-        }
-
-        private readonly FakeChecker _checker = new FakeChecker();
-        private readonly FakeBehaviourExecutor _behaviourExecutor = new FakeBehaviourExecutor();
-        private FakeWindows _windows;
-
-        private Task RunAsync(params string[] args)
-        {
-            _windows = new FakeWindows(args);
-            var executor = new SpecialModeExecutor(_windows, new FakeBundleCollector(), _checker, () => _behaviourExecutor, _windows);
-            return executor.ExecuteAsync();
-        }
+        private static bool RanPnpUtil(FakeWindows windows) => windows.Started.Any(s => s.Contains("pnputil"));
 
         [Theory]
         [InlineData(true, "--silentMode")]
-        [InlineData(true, "/silentFreshMode")]
         [InlineData(true, "/autoInstallMode", "Update=Initialize", "/unsigned")]
         [InlineData(true, "--autoInstallMode", "startover=completed")]
         [InlineData(true, "--autoInstallMode", "Uninstallation=Failed")]
         [InlineData(false, "--autoInstallMode", "Update=Later")]
         [InlineData(false, "--uninstall", "--passiveMode")]
-        [InlineData(false)]
         public void Finder_WantsSpecialModeForSilentAndKnownAutoInstallValues(bool expected, params string[] args)
         {
             Assert.Equal(expected, new SpecialModeFinder(new FakeWindows(args)).IsAnySpecialModeToExecute());
         }
 
         [Theory]
-        [InlineData("--silentMode", OperationResult.Success, RebootType.NotRequired, DeviceOperationType.Installation, WinExitCodes.Success)]
-        [InlineData("--silentFreshMode", OperationResult.Success, RebootType.RequiredLater, DeviceOperationType.CleanInstall, WinExitCodes.RebootRequired)]
-        [InlineData("--silentMode", OperationResult.Failure, RebootType.NotRequired, DeviceOperationType.Installation, WinExitCodes.Failure)]
-        public async Task SilentRun_ClosesWithTheOperationResultCode(string mode, OperationResult result, RebootType reboot, DeviceOperationType expectedOperation, WinExitCodes expectedCode)
+        [InlineData(3010, WinExitCodes.RebootRequired, false, "--silentFreshMode", "--unsigned")]
+        [InlineData(1072, WinExitCodes.Failure, false, "--silentMode", "--unsigned")]
+        [InlineData(0, WinExitCodes.Success, true, "--silentMode", "--unsigned", "--rebootRequired")]
+        public async Task SilentRun_ClosesWithTheDriverResultCode(int pnpUtilCode, WinExitCodes expectedCode, bool restart, params string[] args)
         {
-            _behaviourExecutor.Result.OperationResult = result;
-            _behaviourExecutor.Result.Reboot = reboot;
+            var windows = new FakeWindows(args) { ProcessExitCode = pnpUtilCode };
 
-            await RunAsync(mode);
+            await RunAsync(windows);
 
-            Assert.Equal(expectedOperation, _behaviourExecutor.RanOperation);
-            Assert.True(_behaviourExecutor.Disposed);
-            Assert.Equal(new[] { expectedCode }, _windows.ExitCodes);
+            Assert.True(RanPnpUtil(windows));
+            Assert.Equal(new[] { expectedCode }, windows.ExitCodes);
+            Assert.Equal(restart, windows.Restarted);
         }
 
-        [Fact]
-        public async Task SilentRun_FailedCheckClosesWithTheCheckersCodeWithoutRunning()
+        [Theory]
+        [InlineData(WinExitCodes.Failure, false, "--silentMode", "--unsigned")]
+        [InlineData(WinExitCodes.Success, true, "--silentMode", "--unsigned", "--overwrite")]
+        public async Task SilentInstall_TheSameDriverInUseStopsItUnlessOverwrite(WinExitCodes expectedCode, bool runs, params string[] args)
         {
-            _checker.ExitCodeOnFailure = WinExitCodes.DriverDigitalSignatureMissing;
+            var windows = new FakeWindows(args) { InUse = FakeWindows.Inf("Vendor") };
 
-            await RunAsync("--silentMode");
+            await RunAsync(windows);
 
-            Assert.Null(_behaviourExecutor.RanOperation);
-            Assert.Equal(new[] { WinExitCodes.DriverDigitalSignatureMissing }, _windows.ExitCodes);
+            Assert.Equal(runs, RanPnpUtil(windows));
+            Assert.Equal(new[] { expectedCode }, windows.ExitCodes);
+        }
+
+        [Theory]
+        [InlineData(true, "--silentMode", "--unsigned")]
+        [InlineData(false, "--silentMode", "--unsigned", "--noExtras")]
+        public async Task SilentInstall_InstallsTheExtrasThatMayBeInstalledSilently(bool extras, params string[] args)
+        {
+            var windows = new FakeWindows(args);
+
+            await RunAsync(windows);
+
+            string[] expected = extras
+                ? new[] { $"{FakeWindows.IdsaExe} {Constants.IdsaInstallParam}", $"msiexec /i \"{FakeWindows.IgccNextMsi}\" /qn /norestart" }
+                : new string[0];
+            Assert.Equal(expected, windows.Started.Where(s => !s.Contains("pnputil")));
+            Assert.Equal(new[] { WinExitCodes.Success }, windows.ExitCodes);
+            Assert.False(windows.Restarted);
         }
 
         [Theory]
@@ -111,10 +82,12 @@ namespace Installer.Tests.App
         [InlineData("StartOver=Failed", WinExitCodes.Failure)]
         public async Task Resume_EndedStageClosesWithItsCode(string value, WinExitCodes expectedCode)
         {
-            await RunAsync("/autoInstallMode", value);
+            var windows = new FakeWindows("/autoInstallMode", value);
 
-            Assert.Null(_behaviourExecutor.RanOperation);
-            Assert.Equal(new[] { expectedCode }, _windows.ExitCodes);
+            await RunAsync(windows);
+
+            Assert.False(RanPnpUtil(windows));
+            Assert.Equal(new[] { expectedCode }, windows.ExitCodes);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
@@ -10,12 +11,13 @@ using Installer.Core.Services.Collectors.DeviceBundleCollector;
 using Installer.Core.Resources.Languages;
 using Installer.Models.Enums;
 using Installer.Models.StageHelpers;
-using Installer.Services.ApplicationServices.AppExitCodeSelector;
+using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.Idca;
 using Installer.Services.ComponentsServices.ComponentsHelpers.EgComponentHelpers.EgDisclosureApprovalDefiner;
 using Installer.Tests.App.Fakes;
 using Installer.ViewModels;
 using Installer.ViewModels.InstallerStages;
 using Xunit;
+using IComponent = Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces.IComponent;
 using IContainer = Autofac.IContainer;
 
 namespace Installer.Tests.App
@@ -57,19 +59,27 @@ namespace Installer.Tests.App
         }
 
         /// <summary>
-        /// What the progress stage was given: it shows nothing of it before the WPF-only advert step.
+        /// What the progress or consent stage was given: the progress stage shows nothing of it
+        /// before the WPF-only advert step.
         /// </summary>
-        private static T Given<T>(BaseViewModel progress, string field) =>
-            (T)typeof(ProgressBarViewModel).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(progress);
+        private static T Given<T>(BaseViewModel stage, string field) =>
+            (T)stage.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stage);
 
+        /// <summary>
+        /// A problem code on the vendor's driver is a corruption (start over), on a device without a
+        /// driver a fresh install (update).
+        /// </summary>
         [Theory]
-        [InlineData(new[] { "--uninstall" }, true, nameof(UninstallStageViewModel))]
-        [InlineData(new[] { "--uninstall" }, false, nameof(ErrorStageViewModel))]
-        [InlineData(new string[0], true, nameof(StartOverStageViewModel))]
-        [InlineData(new[] { "--overwrite" }, true, nameof(UpdateStageViewModel))]
-        public async Task Preparing_UninstallsOrStartsOverOnTheSameDriverOrUpdates(string[] switches, bool vendorDriverInUse, string expected)
+        [InlineData(new[] { "--uninstall" }, true, 0, nameof(UninstallStageViewModel))]
+        [InlineData(new[] { "--uninstall" }, false, 0, nameof(ErrorStageViewModel))]
+        [InlineData(new string[0], true, 0, nameof(StartOverStageViewModel))]
+        [InlineData(new[] { "--overwrite" }, true, 0, nameof(UpdateStageViewModel))]
+        [InlineData(new[] { "--overwrite" }, true, 43, nameof(StartOverStageViewModel))]
+        [InlineData(new string[0], false, 28, nameof(UpdateStageViewModel))]
+        public async Task Preparing_UninstallsOrStartsOverOnTheSameDriverOrACorruptionOrUpdates(string[] switches, bool vendorDriverInUse, int problemCode, string expected)
         {
             var windows = new FakeWindows(switches) { InUse = vendorDriverInUse ? FakeWindows.Inf("Vendor") : null };
+            windows.Devices[0] = FakeWindows.Display((uint)problemCode);
             windows.Build();
 
             await MainWindowViewModel.Instance.DisplayStageAsync(new PreparingDriversStageViewModel());
@@ -142,7 +152,41 @@ namespace Installer.Tests.App
             Assert.Equal(expected, Given<DeviceOperationType>(next, "_operationType"));
             var collector = container.Resolve<IDeviceBundleCollector>();
             Assert.Same(typeof(IDeviceBundleCollector).GetProperty(devices).GetValue(collector), Given<object>(next, "_operationDevices"));
-            Assert.Empty(Given<ICollection<Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces.IComponent>>(next, "_components"));
+            Assert.Empty(Given<ICollection<IComponent>>(next, "_components"));
+        }
+
+        [Theory]
+        [InlineData(true, nameof(ConsentStageViewModel))]
+        [InlineData(false, nameof(ProgressBarViewModel))]
+        public async Task Update_StartAsksForConsentOnlyWhileTheDataAgentIsSelected(bool agentSelected, string expected)
+        {
+            _windows.Build();
+            var update = new UpdateStageViewModel();
+            foreach (Func<Task> task in update.BeforeDisplayingTasksAsync)
+            {
+                await task();
+            }
+
+            update.AvailableSetupComponents.Single(c => c.ComponentDetails is IIdcaComponent).IsSelected = agentSelected;
+            BaseViewModel next = await NextStageAsync(() => update.StartCmd.Execute(null));
+
+            Assert.Equal(expected, next.GetType().Name);
+            Assert.Equal(update.AvailableSetupComponents.Select(c => c.ComponentDetails), Given<ICollection<IComponent>>(next, "_components"));
+        }
+
+        [Theory]
+        [InlineData(new string[0], false, 0, false)]
+        [InlineData(new string[0], true, 3010, false)]
+        [InlineData(new[] { "--rebootRequired" }, true, 0, true)]
+        public async Task Finish_CloseEndsWithTheRebootCodeOrRestarts(string[] switches, bool rebootRequired, int expectedCode, bool restart)
+        {
+            var windows = new FakeWindows(switches);
+            windows.Build();
+
+            await new MainWindowViewModel().CloseWhenCompleteAsync(DeviceOperationType.Installation, rebootRequired);
+
+            Assert.Equal(expectedCode, (int)windows.ExitCodes.Single());
+            Assert.Equal(restart, windows.Restarted);
         }
 
         public static IEnumerable<object[]> ErrorScreens => new[]
@@ -150,7 +194,7 @@ namespace Installer.Tests.App
             new object[]
             {
                 HandledExceptionType.RebootRequired, Lang.ExceptionView_RebootRequiredHeader,
-                $"{Lang.ExceptionView_RebootRequiredDescription}\n{Lang.ExceptionView_InstallerExitCodePrefix} {new AppExitCodeSelector().GetExitCode(WinExitCodes.RebootRequired)}.",
+                $"{Lang.ExceptionView_RebootRequiredDescription}\n{Lang.ExceptionView_InstallerExitCodePrefix} 3010.",
                 new[] { Lang.AutoRebootRequiredView_AutoInstallBtnLabel, Lang.Common_RebootNow, Lang.Common_OkLabel }, WinExitCodes.RebootRequired
             },
             // No loader: the generic failure screen.

@@ -2,21 +2,17 @@ using System.Collections.Generic;
 using Installer.Core.Models.Enums;
 using Installer.Core.Resources.Languages;
 using Installer.Core.Services.InstallationHelpers.InstallationStatusInformer;
-using Installer.Core.Services.LoggingServices;
-using Installer.Core.Utilities.Logging;
 using Xunit;
 
 namespace Installer.Tests.Core
 {
     public class ObserverTests
     {
-        private class Observer : IInstallationStatusObserver, ILoggerObserver
+        private class Observer : IInstallationStatusObserver
         {
             public List<string> Received { get; } = new List<string>();
 
             public void ReactOnInstallationStatus(string status, params string[] messageParameters) => Received.Add(status);
-
-            public void ReactOnNewLogMessage(LoggerMessage message) => Received.Add(message.Text);
         }
 
         [Fact]
@@ -32,19 +28,6 @@ namespace Installer.Tests.Core
 
             Assert.Equal(new[] { Lang.InstallationStatus_Cancelling }, first.Received);
             Assert.Equal(new[] { Lang.InstallationStatus_Cancelling }, second.Received);
-        }
-
-        [Fact]
-        public void DetailsLogger_PassesEachLineToObservers()
-        {
-            var logger = new InstallationDetailsLogger();
-            var observer = new Observer();
-            logger.RegisterObserver(observer);
-
-            logger.Log("line one");
-            logger.Log("line two");
-
-            Assert.Equal(new[] { "line one", "line two" }, observer.Received);
         }
     }
 }

@@ -10,8 +10,8 @@ using Installer.Core.WindowsApi.CfgMgr32Api;
 namespace Installer.Core.Services.Collectors.DriverCollector
 {
     /// <summary>
-    /// Reads the device's DEVPKEY_Device_DriverInfPath (the driver store's published INF name) and parses that INF
-    /// from %WINDIR%\INF.
+    /// Reads the device's DEVPKEY_Device_DriverInfPath (oemNN.inf for a driver-store package, e.g. display.inf for a
+    /// system driver) and parses that INF from %WINDIR%\INF.
     /// </summary>
     public class DriverStoreDriverCollector : IDriverStoreDriverCollector
     {

@@ -60,19 +60,39 @@ namespace Installer.Tests.App.Fakes
         }
 
         /// <summary>
-        /// One display device of a core family that supports every extra, matched by the package's
-        /// display INF; InUse is the INF its driver comes from now (null: no driver yet, a new user).
+        /// The present devices: by default one display device of a core family that supports every
+        /// extra, matched by the package's display INF. InfInUse holds, by instance ID, the INF a
+        /// device's driver comes from now (none: no driver yet); InUse is the display device's.
         /// </summary>
-        public IDevice Gpu { get; } = new Device("Display adapter", "PCI\\GPU", new[] { "ID_XE_HPG" }, "Display", 0);
-        public IInfFile PackageInf { get; } = Inf("Vendor");
-        public IInfFile InUse { get; set; }
+        public List<IDevice> Devices { get; } = new List<IDevice> { Display(0) };
+        public IDevice Gpu => Devices[0];
+        public List<IInfFile> PackageInfs { get; } = new List<IInfFile> { Inf("Vendor") };
+        public IInfFile PackageInf => PackageInfs[0];
+        public Dictionary<string, IInfFile> InfInUse { get; } = new Dictionary<string, IInfFile>(StringComparer.OrdinalIgnoreCase);
+        public IInfFile InUse { get => InfInUse.GetValueOrDefault(GpuId); set => InfInUse[GpuId] = value; }
+        public int Enumerations { get; private set; }
         public List<string> ExtrasFiles { get; } = new List<string> { IgccNextMsi, IdsaExe, EgMsi, IdcaMsi };
+        public DirectoryInfo ExtrasDirectory { get; set; } = new DirectoryInfo(ExtrasFolder);
+        public Version FileVersion { get; set; } = new Version(1, 0);
+        public string MsiVersion { get; set; } = "1.0.0";
+        public int ProcessExitCode { get; set; }
+        public Action OnRun { get; set; }
+        public bool Restarted { get; private set; }
+        public bool RebootPending { get; set; }
+        public bool Signed { get; set; } = true;
+        public long FreeSpace { get; set; } = long.MaxValue;
+        public bool ContinuePastWarnings { get; set; } = true;
+        public int DialogsShown { get; private set; }
         public bool ConsentAccepted { get; set; }
         public List<bool> ConsentAnswers { get; } = new List<bool>();
         public List<string> Started { get; } = new List<string>();
         public List<WinExitCodes> ExitCodes { get; } = new List<WinExitCodes>();
 
         public ParsedSwitches ParsedSwitches { get; }
+
+        public const string GpuId = "PCI\\GPU";
+
+        public static IDevice Display(uint problemCode) => new Device("Display adapter", GpuId, new[] { "ID_XE_HPG" }, "Display", problemCode);
 
         public static IInfFile Inf(string provider) =>
             new DisplayInfFile("/pkg/display.inf", null, "Display", provider, new Version(1, 0), null,
@@ -83,19 +103,19 @@ namespace Installer.Tests.App.Fakes
             return ContainerConfig.Configure(builder => builder.RegisterInstance(this).AsImplementedInterfaces());
         }
 
-        public ICollection<IDevice> GetPresentDevices() => new List<IDevice> { Gpu };
-        public IInfFile GetInfUsedByDevice(IDevice device) => InUse;
+        public ICollection<IDevice> GetPresentDevices() { Enumerations++; return new List<IDevice>(Devices); }
+        public IInfFile GetInfUsedByDevice(IDevice device) => InfInUse.GetValueOrDefault(device.InstanceId);
         public void Reset() { }
-        public ICollection<IInfFile> GetPackageInfFiles() => new List<IInfFile> { PackageInf };
+        public ICollection<IInfFile> GetPackageInfFiles() => PackageInfs;
 
-        public DirectoryInfo LocateExtrasDirectory() => new DirectoryInfo(ExtrasFolder);
+        public DirectoryInfo LocateExtrasDirectory() => ExtrasDirectory;
 
         public string[] GetFiles(string path, string searchPattern, SearchOption searchOption) =>
             ExtrasFiles.Where(f => searchPattern == "*.msi" ? f.EndsWith(".msi", StringComparison.Ordinal) : Path.GetFileName(f) == searchPattern).ToArray();
 
-        public Version GetFileVersion(string path) => new Version(1, 0);
+        public Version GetFileVersion(string path) => FileVersion;
         public string GetUpgradeCode(string msiPath) => UpgradeCodes.TryGetValue(msiPath, out var code) ? code : null;
-        public string GetVersionInfo(string msiPath) => "1.0.0";
+        public string GetVersionInfo(string msiPath) => MsiVersion;
         public string GetInstalledVersion(string upgradeCode) => null;
 
         /// <summary>
@@ -111,6 +131,9 @@ namespace Installer.Tests.App.Fakes
             return Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
         }
 
+        /// <summary>
+        /// Records "file arguments", runs OnRun and answers ProcessExitCode.
+        /// </summary>
         public ProcessRunResult Run(string fileName, string arguments)
         {
             lock (Started)
@@ -118,12 +141,13 @@ namespace Installer.Tests.App.Fakes
                 Started.Add($"{fileName} {arguments}");
             }
 
-            return new ProcessRunResult(0, string.Empty);
+            OnRun?.Invoke();
+            return new ProcessRunResult(ProcessExitCode, string.Empty);
         }
 
         public bool Run(string appPath) => true;
         public bool MediaPlayerExists() => false;
-        public void CloseApp(bool andWindow = true, WinExitCodes exitCode = WinExitCodes.Failure, bool andRestart = false) => ExitCodes.Add(exitCode);
+        public void CloseApp(bool andWindow = true, WinExitCodes exitCode = WinExitCodes.Failure, bool andRestart = false) { ExitCodes.Add(exitCode); Restarted |= andRestart; }
         public bool IsConsentAlreadyAccepted() => ConsentAccepted;
         public bool AcceptConsent() { ConsentAnswers.Add(true); return true; }
         public bool DeclineConsent() { ConsentAnswers.Add(false); return true; }
@@ -132,10 +156,10 @@ namespace Installer.Tests.App.Fakes
         public Task<bool> AreAllUsersInGroupAsync() => Task.FromResult(false);
         public Task<bool> ConfigureRunOnceTaskForAutoInstallAsync(DeviceOperationType deviceOperationType, string autoInstallStage, params string[] additionalParams) => Task.FromResult(true);
         public bool ConfigureRunOnceForApp(string appPath, params string[] additionalParams) => true;
-        public bool IsRebootPending() => false;
-        public bool IsSigned(string filePath) => true;
-        public long GetSystemDriveFreeSpace() => long.MaxValue;
-        public bool AskToContinue(PreProtectionBrokenModel model) => true;
+        public bool IsRebootPending() => RebootPending;
+        public bool IsSigned(string filePath) => Signed;
+        public long GetSystemDriveFreeSpace() => FreeSpace;
+        public bool AskToContinue(PreProtectionBrokenModel model) { DialogsShown++; return ContinuePastWarnings; }
         public void OpenLinkInBrowser(object obj) { }
     }
 }

@@ -14,7 +14,8 @@ namespace Installer.Core.Services.Readers.InfFilesReader.InfFileModels
         string FullPath { get; }
 
         /// <summary>
-        /// Name the driver store gave the package (oemNN.inf); null for a package INF.
+        /// Name the INF in use is published under: oemNN.inf for a driver-store package, its own name (e.g. display.inf)
+        /// for a system driver; null for a package INF.
         /// </summary>
         string PublishedName { get; }
 

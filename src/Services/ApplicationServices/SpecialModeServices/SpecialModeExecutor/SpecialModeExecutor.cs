@@ -11,7 +11,9 @@ using Installer.Core.Utilities.Logging;
 using Installer.Services.ApplicationServices.AppCloser;
 using Installer.Services.ApplicationServices.SpecialModeServices.SpecialModeFinder;
 using Installer.Services.BehaviourExecutor;
+using Installer.Services.ComponentsServices.ComponentsCollector;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces;
+using Installer.Services.ComponentsServices.ComponentsInstaller;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors;
 using Installer.ViewModels;
 using Installer.ViewModels.InstallerStages;
@@ -22,7 +24,8 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
 {
     /// <summary>
     /// Runs the special mode the command line asks for. Silent (silentMode: install, silentFreshMode: clean install):
-    /// no window; the pre-install checks, then the driver operation, and the process ends with the result's exit code.
+    /// no window; the pre-install checks, then the driver operation, then unless --noExtras the extras that may be
+    /// installed silently, and the process ends with the driver result's exit code, restarting first with --rebootRequired.
     /// Resume after a reboot (autoInstallMode): Initialize runs the stored operation on the progress stage of the main
     /// window; Completed and Failed end the process with the success and the failure code.
     /// </summary>
@@ -33,19 +36,25 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
         private readonly IPreInstallSilentModeChecker _preInstallSilentModeChecker;
         private readonly Func<IBehaviourExecutor> _behaviourExecutorFactory;
         private readonly IAppCloser _appCloser;
+        private readonly IComponentsCollector _componentsCollector;
+        private readonly IComponentsInstaller _componentsInstaller;
 
         public SpecialModeExecutor(
             IArgsParserService argsParserService,
             IDeviceBundleCollector deviceBundleCollector,
             IPreInstallSilentModeChecker preInstallSilentModeChecker,
             Func<IBehaviourExecutor> behaviourExecutorFactory,
-            IAppCloser appCloser)
+            IAppCloser appCloser,
+            IComponentsCollector componentsCollector,
+            IComponentsInstaller componentsInstaller)
         {
             _argsParserService = argsParserService ?? throw new ArgumentNullException(nameof(argsParserService));
             _deviceBundleCollector = deviceBundleCollector ?? throw new ArgumentNullException(nameof(deviceBundleCollector));
             _preInstallSilentModeChecker = preInstallSilentModeChecker ?? throw new ArgumentNullException(nameof(preInstallSilentModeChecker));
             _behaviourExecutorFactory = behaviourExecutorFactory ?? throw new ArgumentNullException(nameof(behaviourExecutorFactory));
             _appCloser = appCloser ?? throw new ArgumentNullException(nameof(appCloser));
+            _componentsCollector = componentsCollector ?? throw new ArgumentNullException(nameof(componentsCollector));
+            _componentsInstaller = componentsInstaller ?? throw new ArgumentNullException(nameof(componentsInstaller));
         }
 
         /// <summary>
@@ -64,6 +73,7 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
         {
             // Used when anything below throws, so the process does not stay alive without a window.
             WinExitCodes exitCode = WinExitCodes.Failure;
+            bool restart = false;
             try
             {
                 ParsedSwitches switches = _argsParserService.ParsedSwitches;
@@ -72,6 +82,7 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
                     // The fresh mode wins when both are given.
                     DeviceOperationType operationType = switches.SilentFreshMode ? DeviceOperationType.CleanInstall : DeviceOperationType.Installation;
                     Logger.Message($"Silent mode: running {operationType}.");
+                    restart = switches.RebootRequired;
                     exitCode = await RunSilentAsync(operationType).ConfigureAwait(false);
                 }
                 else
@@ -99,7 +110,7 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
                 Logger.Exception(e, "Something went wrong while executing the special mode.");
             }
 
-            _appCloser.CloseApp(andWindow: false, exitCode: exitCode, andRestart: false);
+            _appCloser.CloseApp(andWindow: false, exitCode: exitCode, andRestart: restart);
         }
 
         /// <summary>
@@ -126,6 +137,16 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
             if (result.OperationResult != OperationResult.Success)
             {
                 return WinExitCodes.Failure;
+            }
+
+            if (_argsParserService.ParsedSwitches.NoExtras)
+            {
+                Logger.Message("Skipping the installation of additional components.");
+            }
+            else
+            {
+                // A failed extra is logged by the installer; the exit code stays the driver's.
+                await _componentsInstaller.InstallAsync(await _componentsCollector.AvailableExtras).ConfigureAwait(false);
             }
 
             return result.Reboot == RebootType.NotRequired ? WinExitCodes.Success : WinExitCodes.RebootRequired;

@@ -17,11 +17,6 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
         /// </summary>
         BaseViewModel ViewModelOnFailure { get; }
 
-        /// <summary>
-        /// True when a device validator found a corrupted device; read after the check to build the start-over stage.
-        /// </summary>
-        bool IsAnyDeviceCorrupted { get; }
-
 
         Task StartCheckingWithUIAsync(ICollection<DeviceDataBundle> devicesToCheck);
     }

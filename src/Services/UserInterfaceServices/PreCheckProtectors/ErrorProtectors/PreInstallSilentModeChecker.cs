@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Installer.Core.Models;
 using Installer.Core.Models.Enums;
+using Installer.Core.Services.Collectors.DeviceBundleCollector;
+using Installer.Core.Services.CommandLineArgsParser;
 using Installer.Core.Utilities.Logging;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors.PlatformPreparationChecker.Validators;
 using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtector;
@@ -11,8 +13,9 @@ using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtect
 namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors
 {
     /// <summary>
-    /// Checks before a silent install: the platform validators, then the warning protectors, with no dialog; the first
-    /// failure sets the exit code and is logged with the switch that skips it, if any.
+    /// Checks before a silent install: the platform validators, the warning protectors, with no dialog, then for a plain
+    /// install (not the fresh one) and unless --overwrite the driver version; the first failure sets the exit code and is
+    /// logged with the switch that skips it, if any.
     /// </summary>
     public class PreInstallSilentModeChecker : IPreInstallSilentModeChecker
     {
@@ -25,11 +28,16 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
 
         private readonly IEnumerable<IPlatformValidator> _platformValidators;
         private readonly IWarningPreInstallationProtector _warningProtector;
+        private readonly IArgsParserService _argsParserService;
+        private readonly IDeviceBundleCollector _deviceBundleCollector;
 
-        public PreInstallSilentModeChecker(IEnumerable<IPlatformValidator> platformValidators, IWarningPreInstallationProtector warningProtector)
+        public PreInstallSilentModeChecker(IEnumerable<IPlatformValidator> platformValidators, IWarningPreInstallationProtector warningProtector,
+            IArgsParserService argsParserService, IDeviceBundleCollector deviceBundleCollector)
         {
             _platformValidators = platformValidators;
             _warningProtector = warningProtector;
+            _argsParserService = argsParserService;
+            _deviceBundleCollector = deviceBundleCollector;
         }
 
         public WinExitCodes? ExitCodeOnFailure { get; private set; }
@@ -58,6 +66,14 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
                     {
                         Logger.Message(hint);
                     }
+
+                    return;
+                }
+
+                ParsedSwitches switches = _argsParserService.ParsedSwitches;
+                if (!switches.SilentFreshMode && !switches.Overwrite)
+                {
+                    await CheckDriverVersionAsync().ConfigureAwait(false);
                 }
             }
             catch (Exception e)
@@ -65,6 +81,24 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
                 // The operation goes on: a check that cannot run does not block it.
                 Logger.Exception(e, "Something went wrong while checking the system before the silent installation.");
             }
+        }
+
+        /// <summary>
+        /// Fails when every display device that runs the package vendor's driver already runs the package's version or a
+        /// newer one.
+        /// </summary>
+        private async Task CheckDriverVersionAsync()
+        {
+            var devicesWithDriver = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
+            if (devicesWithDriver.Count == 0 || !devicesWithDriver.All(d => d.MatchingInstallerInf.DriverVersion?.CompareTo(d.InfUsedByDevice.DriverVersion) <= 0))
+            {
+                return;
+            }
+
+            ExitCodeOnFailure = WinExitCodes.Failure;
+            bool isOlder = devicesWithDriver.Any(d => d.MatchingInstallerInf.DriverVersion.CompareTo(d.InfUsedByDevice.DriverVersion) < 0);
+            Logger.Error(isOlder ? Constants.OlderDriverMessage : Constants.TheSameDriverIsInstalledMessage);
+            Logger.Message(Constants.DriverOverwriteMessage);
         }
     }
 }

@@ -15,7 +15,8 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
 {
     /// <summary>
     /// Checks before a driver operation with a window: the platform validators, then a dialog for each broken warning
-    /// protector, stopping on the first failure; then the device validators, which only mark a corrupted device.
+    /// protector, stopping on the first failure; then the device validators, a corrupted device leading to the start-over
+    /// stage.
     /// </summary>
     public class PreInstallUiModeChecker : IPreInstallUiModeChecker
     {
@@ -40,12 +41,9 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
         /// </summary>
         public BaseViewModel ViewModelOnFailure { get; private set; }
 
-        public bool IsAnyDeviceCorrupted { get; private set; }
-
         public async Task StartCheckingWithUIAsync(ICollection<DeviceDataBundle> devicesToCheck)
         {
             ViewModelOnFailure = null;
-            IsAnyDeviceCorrupted = false;
             try
             {
                 foreach (var validator in _platformValidators)
@@ -73,7 +71,7 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
                     if (await validator.IsDeviceCorruptedAsync().ConfigureAwait(false))
                     {
                         Logger.Warning($"Device corruption found: {validator.DeviceCorruptionType}.");
-                        IsAnyDeviceCorrupted = true;
+                        ViewModelOnFailure = new StartOverStageViewModel(isAnyDeviceCorrupted: true, wasAttemptToRepair: false);
                         return;
                     }
                 }

@@ -7,7 +7,8 @@ using Installer.Core.Utilities.Logging;
 namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProtectors.DeviceCorruptionChecker.Validators
 {
     /// <summary>
-    /// A device the installer supports reports a Device Manager problem code.
+    /// A display device running the package vendor's driver (the set Repair acts on) reports a Device Manager problem
+    /// code; a device with no driver or with the system's driver is a fresh install, not a corruption.
     /// </summary>
     public class DeviceProblemValidator : IDeviceValidator
     {
@@ -22,7 +23,7 @@ namespace Installer.Services.UserInterfaceServices.PreCheckProtectors.ErrorProte
 
         public async Task<bool> IsDeviceCorruptedAsync()
         {
-            var devices = await _deviceBundleCollector.DisplayAndAudioDevicesSupportedByInstaller;
+            var devices = await _deviceBundleCollector.IntelDisplayDevicesSupportedByInstallerWithDriversInUse;
             var brokenDevice = devices.FirstOrDefault(bundle => bundle.Device.ProblemCode != 0);
             if (brokenDevice != null)
             {
