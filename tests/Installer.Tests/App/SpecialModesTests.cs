@@ -34,7 +34,7 @@ namespace Installer.Tests.App
 
         [Theory]
         [InlineData(3010, WinExitCodes.RebootRequired, false, "--silentFreshMode", "--unsigned")]
-        [InlineData(1072, WinExitCodes.Failure, false, "--silentMode", "--unsigned")]
+        [InlineData(1072, WinExitCodes.Failure, true, "--silentMode", "--unsigned", "--rebootRequired")]
         [InlineData(0, WinExitCodes.Success, true, "--silentMode", "--unsigned", "--rebootRequired")]
         public async Task SilentRun_ClosesWithTheDriverResultCode(int pnpUtilCode, WinExitCodes expectedCode, bool restart, params string[] args)
         {
@@ -49,6 +49,7 @@ namespace Installer.Tests.App
 
         [Theory]
         [InlineData(WinExitCodes.Failure, false, "--silentMode", "--unsigned")]
+        [InlineData(WinExitCodes.Failure, false, "--silentMode", "--unsigned", "--rebootRequired")]
         [InlineData(WinExitCodes.Success, true, "--silentMode", "--unsigned", "--overwrite")]
         public async Task SilentInstall_TheSameDriverInUseStopsItUnlessOverwrite(WinExitCodes expectedCode, bool runs, params string[] args)
         {
@@ -58,12 +59,14 @@ namespace Installer.Tests.App
 
             Assert.Equal(runs, RanPnpUtil(windows));
             Assert.Equal(new[] { expectedCode }, windows.ExitCodes);
+            Assert.False(windows.Restarted);
         }
 
         [Theory]
         [InlineData(true, "--silentMode", "--unsigned")]
         [InlineData(false, "--silentMode", "--unsigned", "--noExtras")]
-        public async Task SilentInstall_InstallsTheExtrasThatMayBeInstalledSilently(bool extras, params string[] args)
+        [InlineData(false, "--silentFreshMode", "--unsigned")]
+        public async Task SilentRun_InstallsTheExtrasThatMayBeInstalledSilentlyOnlyForAPlainInstall(bool extras, params string[] args)
         {
             var windows = new FakeWindows(args);
 

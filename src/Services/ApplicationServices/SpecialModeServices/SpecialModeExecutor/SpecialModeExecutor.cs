@@ -24,8 +24,9 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
 {
     /// <summary>
     /// Runs the special mode the command line asks for. Silent (silentMode: install, silentFreshMode: clean install):
-    /// no window; the pre-install checks, then the driver operation, then unless --noExtras the extras that may be
-    /// installed silently, and the process ends with the driver result's exit code, restarting first with --rebootRequired.
+    /// no window; the pre-install checks, then the driver operation, then for an install, unless --noExtras, the extras
+    /// that may be installed silently, and the process ends with the driver result's exit code, restarting first with
+    /// --rebootRequired once the driver operation ran.
     /// Resume after a reboot (autoInstallMode): Initialize runs the stored operation on the progress stage of the main
     /// window; Completed and Failed end the process with the success and the failure code.
     /// </summary>
@@ -82,8 +83,9 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
                     // The fresh mode wins when both are given.
                     DeviceOperationType operationType = switches.SilentFreshMode ? DeviceOperationType.CleanInstall : DeviceOperationType.Installation;
                     Logger.Message($"Silent mode: running {operationType}.");
-                    restart = switches.RebootRequired;
-                    exitCode = await RunSilentAsync(operationType).ConfigureAwait(false);
+                    bool driverStepRan;
+                    (exitCode, driverStepRan) = await RunSilentAsync(operationType).ConfigureAwait(false);
+                    restart = driverStepRan && switches.RebootRequired;
                 }
                 else
                 {
@@ -114,9 +116,10 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
         }
 
         /// <summary>
-        /// The exit code of a silent run: the checker's code when a check fails, otherwise the operation's result.
+        /// The exit code of a silent run: the checker's code when a check fails, otherwise the operation's result;
+        /// and whether the driver operation ran.
         /// </summary>
-        private async Task<WinExitCodes> RunSilentAsync(DeviceOperationType operationType)
+        private async Task<(WinExitCodes, bool)> RunSilentAsync(DeviceOperationType operationType)
         {
             ICollection<DeviceDataBundle> devices = await _deviceBundleCollector.DisplayAndAudioDevicesSupportedByInstaller;
 
@@ -124,7 +127,7 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
             if (_preInstallSilentModeChecker.ExitCodeOnFailure is WinExitCodes checkExitCode)
             {
                 Logger.Error($"The silent {operationType} stopped before it began: a pre-install check failed.");
-                return checkExitCode;
+                return (checkExitCode, false);
             }
 
             IOperationResult result;
@@ -136,10 +139,15 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
             Logger.Message($"The silent {operationType} ended: {result.OperationResult}, reboot {result.Reboot}.");
             if (result.OperationResult != OperationResult.Success)
             {
-                return WinExitCodes.Failure;
+                return (WinExitCodes.Failure, true);
             }
 
-            if (_argsParserService.ParsedSwitches.NoExtras)
+            if (operationType != DeviceOperationType.Installation)
+            {
+                // As in the progress stage, extras come only with a plain install.
+                Logger.Message($"No additional components are installed with {operationType}.");
+            }
+            else if (_argsParserService.ParsedSwitches.NoExtras)
             {
                 Logger.Message("Skipping the installation of additional components.");
             }
@@ -149,7 +157,7 @@ namespace Installer.Services.ApplicationServices.SpecialModeServices.SpecialMode
                 await _componentsInstaller.InstallAsync(await _componentsCollector.AvailableExtras).ConfigureAwait(false);
             }
 
-            return result.Reboot == RebootType.NotRequired ? WinExitCodes.Success : WinExitCodes.RebootRequired;
+            return (result.Reboot == RebootType.NotRequired ? WinExitCodes.Success : WinExitCodes.RebootRequired, true);
         }
 
         /// <summary>
