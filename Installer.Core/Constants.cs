@@ -6,7 +6,7 @@ namespace Installer.Core
     public static class Constants
     {
         /// <summary>
-        /// Lower case: the app's MSI installer compares it case-sensitively with Path.GetExtension.
+        /// Compared with Path.GetExtension whatever the letter case.
         /// </summary>
         public static string MsiExtension => ".msi";
 

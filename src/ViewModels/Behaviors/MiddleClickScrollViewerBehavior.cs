@@ -86,8 +86,11 @@ namespace Installer.ViewModels.Behaviors
             }
 
             // The press point is the anchor for OnMouseMove. A null anchor means no auto-scroll is
-            // in progress.
+            // in progress. The distance starts at zero, and the mouse is captured so the release
+            // arrives even outside the viewer.
             _actualPosPoint = e.MouseDevice.GetPosition(_scrollViewer);
+            _actualPosVector = new Vector();
+            _scrollViewer.CaptureMouse();
 
             // A timer starts only for an axis whose scrollbar is shown, so an axis that cannot
             // scroll gets no ticks.
@@ -129,6 +132,7 @@ namespace Installer.ViewModels.Behaviors
                 // Clearing the anchor stops OnMouseMove from updating the cursor after release.
                 _actualPosPoint = null;
                 _scrollViewer.Cursor = null;
+                _scrollViewer.ReleaseMouseCapture();
             }
         }
 

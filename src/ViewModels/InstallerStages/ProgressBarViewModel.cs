@@ -105,8 +105,15 @@ namespace Installer.ViewModels.InstallerStages
         public ObservableCollection<LoggerMessage> InstallationDetailsLines
         {
             // A fresh copy is returned on each read so the view never enumerates the list that
-            // logger callbacks keep appending to.
-            get => new ObservableCollection<LoggerMessage>(_installProgressBarModel.InstallationDetails);
+            // logger callbacks keep appending to; the model is locked while the list is copied or
+            // appended to.
+            get
+            {
+                lock (_installProgressBarModel)
+                {
+                    return new ObservableCollection<LoggerMessage>(_installProgressBarModel.InstallationDetails);
+                }
+            }
             set
             {
                 _installProgressBarModel.InstallationDetails = value;
@@ -237,12 +244,18 @@ namespace Installer.ViewModels.InstallerStages
         {
             // The list is appended on the caller's thread; only the bound copy is replaced on the
             // UI thread.
-            _installProgressBarModel.InstallationDetails.Add(message);
+            lock (_installProgressBarModel)
+            {
+                _installProgressBarModel.InstallationDetails.Add(message);
+            }
 
             // update only in UI thread
             Application.Current?.Dispatcher?.InvokeIfRequired(() =>
             {
-                InstallationDetailsLines = new ObservableCollection<LoggerMessage>(_installProgressBarModel.InstallationDetails);
+                lock (_installProgressBarModel)
+                {
+                    InstallationDetailsLines = new ObservableCollection<LoggerMessage>(_installProgressBarModel.InstallationDetails);
+                }
             });
         }
 
@@ -268,6 +281,7 @@ namespace Installer.ViewModels.InstallerStages
                 if (disposing)
                 {
                     _executionDirector?.Dispose();
+                    SingletonBase<MainWindowViewModel>.Instance.AdvertisementsChangeTimer.Elapsed -= DisplayAnotherAdvert;
                 }
 
                 _disposedValue = true;
@@ -301,7 +315,7 @@ namespace Installer.ViewModels.InstallerStages
             return Task.Run(() =>
             {
                 // The timer belongs to the shared main window, so this handler keeps firing after
-                // the stage is left unless it is unhooked elsewhere.
+                // the stage is left until Dispose unhooks it.
                 SingletonBase<MainWindowViewModel>.Instance.AdvertisementsChangeTimer.Interval = TimeSpan.FromSeconds(Constants.AdvertsChangeIntervalInSeconds).TotalMilliseconds;
                 SingletonBase<MainWindowViewModel>.Instance.AdvertisementsChangeTimer.Elapsed += DisplayAnotherAdvert;
             });
@@ -336,7 +350,7 @@ namespace Installer.ViewModels.InstallerStages
                 }
 
                 // Dynamic background is switched off only while the drivers are being installed
-                // and is restored before extra components are installed.
+                // and is restored before extra components are installed, or on a failure.
                 SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = false;
 
                 var watch = new Stopwatch();
@@ -390,11 +404,13 @@ namespace Installer.ViewModels.InstallerStages
             {
                 // Cancellation leads to the same generic error screen as a failure, but it is not
                 // logged as an exception.
+                SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = _tempDynamicBackground;
                 await DisplayErrorsStageViewAsync();
             }
             catch (Exception e)
             {
                 Logger.Exception(e, "Something went wrong while starting executing installation.");
+                SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = _tempDynamicBackground;
                 await DisplayErrorsStageViewAsync();
             }
         }
@@ -424,8 +440,8 @@ namespace Installer.ViewModels.InstallerStages
             try
             {
                 // Awaiting the devices first means an error while collecting devices is reported
-                // here and the director is never resolved. StartExecutingInstallationAsync then
-                // throws on the null director and shows the error stage a second time.
+                // here and the director is never resolved. Rethrowing after the error stage is
+                // shown keeps StartExecutingInstallationAsync from running and showing it again.
                 await _operationDevices;
                 _executionDirector = ContainerConfig.Container.Resolve<IBehaviourExecutor>();
             }
@@ -433,6 +449,7 @@ namespace Installer.ViewModels.InstallerStages
             {
                 Logger.Exception(e, "Something went wrong while initializing execution director.");
                 await DisplayErrorsStageViewAsync();
+                throw;
             }
         }
 

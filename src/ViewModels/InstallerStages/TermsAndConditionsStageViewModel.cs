@@ -108,11 +108,10 @@ namespace Installer.ViewModels.InstallerStages
         {
             // The next view is chosen before the disclosure choice is stored, so the selector
             // cannot see the choice made on this screen.
-            BaseViewModel viewToDisplay = await _afterTermsAgreeViewSelector.SelectViewAfterTermsAgreementAsync().ConfigureAwait(false);
+            BaseViewModel viewToDisplay = await _afterTermsAgreeViewSelector.SelectViewAfterTermsAgreementAsync().ConfigureAwait(true);
             _egDisclosureApprovalDefiner.IsDisclosureAccepted = IsPerfGroupChbChecked;
 
-            // Resumes on the captured context so the stage switch runs on the UI thread, even
-            // though the first await above may have left it.
+            // Both awaits resume on the captured context, so the stage switch runs on the UI thread.
             await MainWindowViewModel.Instance.DisplayStageAsync(viewToDisplay).ConfigureAwait(true);
         }
 

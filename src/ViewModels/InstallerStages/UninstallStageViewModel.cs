@@ -119,9 +119,9 @@ namespace Installer.ViewModels.InstallerStages
                 return devices;
             });
 
-            // Built on a worker thread, then shown with a UI-context resume below. No components
-            // are passed, so only devices are processed.
-            ProgressBarViewModel progressBarView = await Task.Run(() => new ProgressBarViewModel(devicesToUninstall, DeviceOperationType.Uninstall, new List<Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces.IComponent>())).ConfigureAwait(false);
+            // Built on a worker thread; both awaits resume on the UI context, where the stage is
+            // shown. No components are passed, so only devices are processed.
+            ProgressBarViewModel progressBarView = await Task.Run(() => new ProgressBarViewModel(devicesToUninstall, DeviceOperationType.Uninstall, new List<Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces.IComponent>())).ConfigureAwait(true);
 
             await MainWindowViewModel.Instance.DisplayStageAsync(progressBarView).ConfigureAwait(true);
         }

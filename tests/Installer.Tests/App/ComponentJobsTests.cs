@@ -60,6 +60,14 @@ namespace Installer.Tests.App
             // Only attempted components carry a result; the driver entry gets its own from the driver operation.
             Assert.Equal(new Result?[] { null, Result.Success, Result.Success, Result.Success, null },
                 extras.Select(e => ((IResultDisplayable)e).ComponentResult?.OperationResult));
+
+            // Components that need none keep their list order.
+            _windows.Started.Clear();
+            _windows.ConsentAccepted = true;
+            extras.OfType<IIdcaComponent>().Single().IsSelected = true;
+            await container.Resolve<IComponentsInstaller>().InstallAsync(extras);
+            Assert.Equal(new[] { FakeWindows.IdsaExe, FakeWindows.IdcaMsi, FakeWindows.IgccNextMsi, FakeWindows.EgMsi }, 
+                _windows.Started.Select(s => _windows.ExtrasFiles.First(s.Contains)));
         }
 
         [Fact]

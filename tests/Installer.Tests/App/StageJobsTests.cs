@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Installer.Core.Models;
@@ -32,22 +34,51 @@ namespace Installer.Tests.App
         private readonly FakeWindows _windows = new FakeWindows();
 
         /// <summary>
-        /// Runs the action and returns the first stage the main window shows after it. The stage
-        /// may go on by itself (preparing drivers does); that is given a moment to settle.
+        /// A UI thread: one thread that runs in turn what is posted to it, as the dispatcher does.
+        /// </summary>
+        private sealed class UiThread : SynchronizationContext
+        {
+            private readonly BlockingCollection<(SendOrPostCallback Callback, object State)> _posted = new();
+
+            public UiThread()
+            {
+                new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach ((SendOrPostCallback callback, object state) in _posted.GetConsumingEnumerable())
+                        callback(state);
+                }) { IsBackground = true }.Start();
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Add((d, state));
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>
+        /// Runs the action on a UI thread of its own, as a click does, and returns the first stage
+        /// the main window shows after it, which the window can only take on that thread. The stage
+        /// may go on by itself (preparing drivers does) on its thread; that is given a moment to
+        /// settle, and what it shows later is not taken for the next action's stage.
         /// </summary>
         private static async Task<BaseViewModel> NextStageAsync(Action action)
         {
+            var ui = new UiThread();
             var shown = new TaskCompletionSource<BaseViewModel>(TaskCreationOptions.RunContinuationsAsynchronously);
             PropertyChangedEventHandler handler = (_, e) =>
             {
-                if (e.PropertyName == nameof(MainWindowViewModel.CurrentInstallationStage))
+                if (e.PropertyName != nameof(MainWindowViewModel.CurrentInstallationStage))
+                    return;
+                if (SynchronizationContext.Current == ui)
                     shown.TrySetResult(MainWindowViewModel.Instance.CurrentInstallationStage);
+                else if (SynchronizationContext.Current is not UiThread)
+                    shown.TrySetException(new InvalidOperationException("The stage was shown off the UI thread."));
             };
 
             MainWindowViewModel.Instance.PropertyChanged += handler;
             try
             {
-                action();
+                ui.Post(_ => action(), null);
                 BaseViewModel stage = await shown.Task.WaitAsync(TimeSpan.FromSeconds(10));
                 await Task.Delay(300);
                 return stage;

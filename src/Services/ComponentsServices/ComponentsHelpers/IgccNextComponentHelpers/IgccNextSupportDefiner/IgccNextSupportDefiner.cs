@@ -56,8 +56,8 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextCompon
             }
             catch (Exception e)
             {
-                // Device may itself be null, which would throw inside the catch.
-                var deviceDisplayName = deviceDataBundle?.Device.DisplayName ?? "NULL";
+                // The bundle or its device may be null; the name is then logged as NULL.
+                var deviceDisplayName = deviceDataBundle?.Device?.DisplayName ?? "NULL";
                 Logger.Exception(
                     e,
                     $"Something went wrong while checking if IGCC Next is supported by the platform. Device name = \"{deviceDisplayName}\".");

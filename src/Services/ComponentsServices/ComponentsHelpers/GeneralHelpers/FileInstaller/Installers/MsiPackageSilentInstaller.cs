@@ -18,9 +18,8 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.GeneralHelpers
 
         public bool DoesInstallerSupportFile(string installerPath)
         {
-            // The extension comparison is case-sensitive, so a differently cased extension falls
-            // back to the general installer.
-            return Path.GetExtension(installerPath) == Core.Constants.MsiExtension;
+            // The extension is compared whatever its letter case.
+            return string.Equals(Path.GetExtension(installerPath), Core.Constants.MsiExtension, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -43,7 +42,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.GeneralHelpers
                 };
 
                 // A null process is reported as failure without an exception or log entry.
-                var installProcess = _processWrappers.StartProcess(installStartProcessInfo);
+                using var installProcess = _processWrappers.StartProcess(installStartProcessInfo);
                 if (installProcess == null)
                 {
                     return false;
@@ -78,7 +77,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.GeneralHelpers
                     Verb = "runas"
                 };
 
-                var installProcess = _processWrappers.StartProcess(installStartProcessInfo);
+                using var installProcess = _processWrappers.StartProcess(installStartProcessInfo);
                 if (installProcess == null)
                 {
                     return false;

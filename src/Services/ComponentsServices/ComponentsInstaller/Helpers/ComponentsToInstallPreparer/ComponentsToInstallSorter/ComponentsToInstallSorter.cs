@@ -19,9 +19,8 @@ namespace Installer.Services.ComponentsServices.ComponentsInstaller.Helpers.Comp
         {
             try
             {
-                // OrderBy is a stable sort, but the comparer below is not a consistent total
-                // order, so the result for long dependency chains depends on which pairs the sort
-                // happens to compare.
+                // OrderBy is a stable sort, so components the comparer finds equal keep their
+                // order.
                 return components
                     .OrderBy(c => c, new InstallComponentsComparer())
                     .ToList();
@@ -88,9 +87,8 @@ namespace Installer.Services.ComponentsServices.ComponentsInstaller.Helpers.Comp
                 }
 
                 // With no direct dependency between the two, a component that needs others goes
-                // after one that needs none. This never returns 0, even for x compared with
-                // itself.
-                return instX.OtherComponentsNeeded.Any() ? 1 : -1;
+                // after one that needs none; two of the same kind are equal.
+                return instX.OtherComponentsNeeded.Any().CompareTo(instY.OtherComponentsNeeded.Any());
             }
         }
     }

@@ -31,15 +31,14 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
                 throw new ArgumentNullException(nameof(operationFinishModel));
             }
 
+            // A driver failure shows the red cross whatever the other components did; the yellow
+            // mark is for failed components alone.
             if (!_driverOperationSucceedDefiner.IsOperationSucceed(operationFinishPayLoad))
             {
                 operationFinishModel.HeaderIconImage = ResourcesConstants.RedCrossImg;
                 operationFinishModel.IsHeaderIconVisible = true;
             }
-
-            // This check runs second, so when both fail the yellow mark overwrites the red cross.
-            // A driver failure with all other components fine shows the red cross.
-            if (!_componentsOperationSucceedDefiner.IsOperationSucceed(operationFinishPayLoad))
+            else if (!_componentsOperationSucceedDefiner.IsOperationSucceed(operationFinishPayLoad))
             {
                 operationFinishModel.HeaderIconImage = ResourcesConstants.YellowExclamationMark;
                 operationFinishModel.IsHeaderIconVisible = true;
