@@ -404,13 +404,11 @@ namespace Installer.ViewModels.InstallerStages
             {
                 // Cancellation leads to the same generic error screen as a failure, but it is not
                 // logged as an exception.
-                SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = _tempDynamicBackground;
                 await DisplayErrorsStageViewAsync();
             }
             catch (Exception e)
             {
                 Logger.Exception(e, "Something went wrong while starting executing installation.");
-                SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = _tempDynamicBackground;
                 await DisplayErrorsStageViewAsync();
             }
         }
@@ -559,6 +557,8 @@ namespace Installer.ViewModels.InstallerStages
 
         private Task DisplayErrorsStageViewAsync()
         {
+            // The background switched off for the driver operation comes back on the error stage.
+            SingletonBase<MainWindowViewModel>.Instance.DynamicBackground = _tempDynamicBackground;
             var errorViewModel = new ErrorStageViewModel(HandledExceptionType.UnspecifiedProblem);
             return SingletonBase<MainWindowViewModel>.Instance.DisplayStageAsync(errorViewModel);
         }
