@@ -399,7 +399,7 @@ namespace Installer.ViewModels
 				{
 					// Only an explicit true cancels. False or null returns without closing and
 					// leaves the stage running.
-					bool? cancelResult = DisplayAndGetCancelConfirmationWaringView();
+					bool? cancelResult = DisplayAndGetCancelConfirmationWarningView();
 					if (cancelResult.HasValue && cancelResult.Value)
 						_appCloser.CloseApp(true, WinExitCodes.Ended_By_User_Canceling);
 					else
@@ -506,7 +506,7 @@ namespace Installer.ViewModels
 		/// Method used for showing dialogBox with user desire of cancelling installation process.
 		/// </summary>
 		/// <returns>True if user wants to cancel operation, otherwise - false</returns>
-		private static bool? DisplayAndGetCancelConfirmationWaringView()
+		private static bool? DisplayAndGetCancelConfirmationWarningView()
 		{
 			var dialogModel = new WarningDialogBoxModel()
 			{

@@ -49,7 +49,7 @@ namespace Installer.ViewModels.InstallerStages
                                         IInstallationStatusObserver, IDisposable
     {
         private readonly IInstallationStatusInformer _installationStatusInformer = ContainerConfig.Container.Resolve<IInstallationStatusInformer>();
-        private readonly IBrowserLinkOpener _browerLinkOpener = ContainerConfig.Container.Resolve<IBrowserLinkOpener>();
+        private readonly IBrowserLinkOpener _browserLinkOpener = ContainerConfig.Container.Resolve<IBrowserLinkOpener>();
         private readonly IComponentsInstaller _componentsInstaller = ContainerConfig.Container.Resolve<IComponentsInstaller>();
         private readonly IArgsParserService _argsParserService = ContainerConfig.Container.Resolve<IArgsParserService>();
         private readonly IInstallationDetailsLogger _installationDetailsLogger = ContainerConfig.Container.Resolve<IInstallationDetailsLogger>();
@@ -85,7 +85,7 @@ namespace Installer.ViewModels.InstallerStages
             _components = components;
 
             ShowHideInstallationDetailsCmd = new RelayCommand(ShowHideInstallationDetails);
-            OpenBrowserWithAdvertLinkCmd = new RelayCommand<string>(_browerLinkOpener.OpenLinkInBrowser);
+            OpenBrowserWithAdvertLinkCmd = new RelayCommand<string>(_browserLinkOpener.OpenLinkInBrowser);
             CancelInstallationProcessCmd = new RelayCommand(CancelExecution);
 
             _installProgressBarModel = new InstallationInProgressModel();

@@ -16,9 +16,9 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.TermsAndCon
         private readonly IEgTermsManager _egTermsManager;
         private readonly IScenarioPreDefiner _scenarioPreDefiner;
 
-        public AgreementTextCreator(IEgTermsManager egEgTermsManager, IScenarioPreDefiner scenarioPreDefiner)
+        public AgreementTextCreator(IEgTermsManager egTermsManager, IScenarioPreDefiner scenarioPreDefiner)
         {
-            _egTermsManager = egEgTermsManager;
+            _egTermsManager = egTermsManager;
             _scenarioPreDefiner = scenarioPreDefiner;
         }
 

@@ -36,11 +36,11 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.UpdateStage
             try
             {
                 var unwrappedComponents = displayableComponents.Select(c => c.ComponentDetails).ToList();
-                var idesaDisplayableComponent = displayableComponents.FirstOrDefault(c => c.ComponentDetails is IIdcaComponent);
+                var idcaDisplayableComponent = displayableComponents.FirstOrDefault(c => c.ComponentDetails is IIdcaComponent);
 
                 // && short-circuits, so the consent registry is read only when such a component is
                 // selected and silently installable.
-                if (idesaDisplayableComponent != null && idesaDisplayableComponent.IsSelected && idesaDisplayableComponent.ComponentDetails is ISilentInstallable &&
+                if (idcaDisplayableComponent != null && idcaDisplayableComponent.IsSelected && idcaDisplayableComponent.ComponentDetails is ISilentInstallable &&
                     !_icipConsentRegKeyChecker.IsConsentAlreadyAccepted())
                 {
                     // The consent view receives every component, selected or not, the same list

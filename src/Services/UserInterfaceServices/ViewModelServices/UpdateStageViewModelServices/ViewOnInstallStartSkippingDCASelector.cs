@@ -35,11 +35,11 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.UpdateStage
             try
             {
                 var unwrappedComponents = displayableComponents.Select(c => c.ComponentDetails).ToList();
-                var idesaDisplayableComponent = displayableComponents.FirstOrDefault(c => c.ComponentDetails is IIdsaComponent);
+                var idsaDisplayableComponent = displayableComponents.FirstOrDefault(c => c.ComponentDetails is IIdsaComponent);
 
                 // && short-circuits, so the consent registry is read only when that component is
                 // selected and silently installable.
-                if (idesaDisplayableComponent != null && idesaDisplayableComponent.IsSelected && idesaDisplayableComponent.ComponentDetails is ISilentInstallable &&
+                if (idsaDisplayableComponent != null && idsaDisplayableComponent.IsSelected && idsaDisplayableComponent.ComponentDetails is ISilentInstallable &&
                     !_icipConsentRegKeyChecker.IsConsentAlreadyAccepted())
                 {
                     // All components, selected or not, are passed on to the consent view.

@@ -65,10 +65,10 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdcaComponentH
         /// <summary>
         /// Packages whose version string does not parse are skipped; returns null when none remain.
         /// </summary>
-        private string GetTheLatestIdcaInstaller(ICollection<string> igccNextInstallers)
+        private string GetTheLatestIdcaInstaller(ICollection<string> idcaInstallers)
         {
             var installersVersionValues = new List<(string installerPath, Version version)>();
-            foreach (var installerPath in igccNextInstallers)
+            foreach (var installerPath in idcaInstallers)
             {
                 // For example, "2.10.0" ranks above "2.9.5" because Version compares numerically,
                 // not as text.

@@ -47,11 +47,11 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextCompon
                     }
 
                     // Value is safe here because the null case returned just above.
-                    var gcxCoreFamily = _gfxCoreFamilyReader.GetCoreFamily(gfxProductFamily.Value);
+                    var gfxCoreFamily = _gfxCoreFamilyReader.GetCoreFamily(gfxProductFamily.Value);
 
                     // Relies on the GfxCoreFamily enum being declared in ascending order, with
                     // IceLake and everything after it counting as supported.
-                    return gcxCoreFamily >= GfxCoreFamily.IceLake;
+                    return gfxCoreFamily >= GfxCoreFamily.IceLake;
                 }
             }
             catch (Exception e)

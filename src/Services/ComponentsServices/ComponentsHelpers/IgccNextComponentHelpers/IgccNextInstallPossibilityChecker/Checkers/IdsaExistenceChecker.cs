@@ -60,10 +60,10 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextCompon
             });
         }
 
-        private bool IsIdsaInstalled(string idcaFilePath)
+        private bool IsIdsaInstalled(string idsaFilePath)
         {
             // Any non-null collected version counts as installed.
-            return _appInstalledVersionCollector.Collect(idcaFilePath) != null;
+            return _appInstalledVersionCollector.Collect(idsaFilePath) != null;
         }
     }
 }
