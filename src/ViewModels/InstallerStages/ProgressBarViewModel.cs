@@ -305,8 +305,7 @@ namespace Installer.ViewModels.InstallerStages
         {
             return Task.Run(async () =>
             {
-                AdvertisementsModel model = await AdvertisementsModel.CreateAsync().ConfigureAwait(false);
-                _advertsDuringInstallModel = model;
+                _advertsDuringInstallModel = await AdvertisementsModel.CreateAsync().ConfigureAwait(false);
             });
         }
 

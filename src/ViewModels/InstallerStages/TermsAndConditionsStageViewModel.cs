@@ -117,14 +117,12 @@ namespace Installer.ViewModels.InstallerStages
 
         private async Task SetAgreementTextAsync()
         {
-            string text = await _agreementTextCreator.CreateAsync().ConfigureAwait(true);
-            AgreementText = text;
+            AgreementText = await _agreementTextCreator.CreateAsync().ConfigureAwait(true);
         }
 
         private async Task SetPerfGroupChbVisibleAsync()
         {
-            bool isVisible = await _perfLogGroupCheckboxDefiner.IsVisibleAsync().ConfigureAwait(true);
-            IsPerfGroupChbVisible = isVisible;
+            IsPerfGroupChbVisible = await _perfLogGroupCheckboxDefiner.IsVisibleAsync().ConfigureAwait(true);
         }
 
         private void EnableAgreeBtn() => IsAgreeBtnEnabled = true;

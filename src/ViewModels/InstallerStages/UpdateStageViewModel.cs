@@ -142,16 +142,14 @@ namespace Installer.ViewModels.InstallerStages
 
         private async Task InitializeUpdateDescriptionAsync()
         {
-            string description = await _componentsDescriptionCreator.CreateAsync().ConfigureAwait(true);
-            Description = description;
+            Description = await _componentsDescriptionCreator.CreateAsync().ConfigureAwait(true);
         }
 
         private async Task InitializeCustomButtonAsync()
         {
             // The check runs on a worker thread and reads the collection there; the property set
             // after it may also run off the UI thread.
-            bool isVisible = await Task.Run(() => _customButtonVisibilityDefiner.IsVisible(AvailableSetupComponents)).ConfigureAwait(false);
-            IsCustomInstallationButtonVisible = isVisible;
+            IsCustomInstallationButtonVisible = await Task.Run(() => _customButtonVisibilityDefiner.IsVisible(AvailableSetupComponents)).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -72,13 +72,11 @@ namespace Installer.Views.CustomControls
             _player.MediaEnded += MediaPlayer_MediaEnded;
             _player.MediaFailed += MediaPlayer_MediaFailed;
             // The unit Rect (0,0,1,1) lets the brush stretch the video over the whole control.
-            var _backgroundBrush = new DrawingBrush(new VideoDrawing
+            Background = new DrawingBrush(new VideoDrawing
             {
                 Player= _player,
                 Rect = new Rect(0, 0, 1, 1)
             });
-            
-            Background = _backgroundBrush;
         }
 
         private void StopMediaPlayer()

@@ -16,13 +16,10 @@ namespace Installer.Views.CustomControls
                 }
                 return;
             }
-            int count = e.NewItems.Count;
             if (e.NewItems.Count > 0)
             {
                 // Scrolls to the last item in the batch, so the newest entry stays visible.
-                int index = count - 1;
-                object? element = e.NewItems[index];
-                ScrollIntoView(element);
+                ScrollIntoView(e.NewItems[e.NewItems.Count - 1]);
             }
             base.OnItemsChanged(e);
         }

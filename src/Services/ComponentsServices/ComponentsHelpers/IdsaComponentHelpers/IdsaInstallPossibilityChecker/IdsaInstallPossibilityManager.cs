@@ -26,8 +26,7 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IdsaComponentH
         {
             try
             {
-                var result = _idsaCheckers.All(checker => checker.IsIdsaInstallationPossible(installerPath));
-                return result;
+                return _idsaCheckers.All(checker => checker.IsIdsaInstallationPossible(installerPath));
             }
             catch (Exception ex)
             {

@@ -60,10 +60,8 @@ namespace Installer.Services.ComponentsServices.ComponentsHelpers.IgccNextCompon
             // type Collect returns.
             var igccNextSetupPayloadInstallersWithVersion = paths.Select(c => (c, _installerVersionCollector.Collect(c)));
             // Returns null when no file was found.
-            var igccNextSetupPayloadInstallerPath = igccNextSetupPayloadInstallersWithVersion.OrderByDescending(c => c.Item2).Select(x => x.c)
+            return igccNextSetupPayloadInstallersWithVersion.OrderByDescending(c => c.Item2).Select(x => x.c)
                 .FirstOrDefault();
-
-            return igccNextSetupPayloadInstallerPath;
         }
     }
 }

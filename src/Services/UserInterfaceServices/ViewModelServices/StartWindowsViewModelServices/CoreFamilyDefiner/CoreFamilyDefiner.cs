@@ -43,7 +43,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.StartWindow
                 // For example, families with values 3 and 5 give 5; with no bundles FirstOrDefault
                 // gives the enum default.
                 var coreFamily = GetCoreFamilies(displaySupportedBundles)
-                    .OrderByDescending(c => (int)c)
+                    .OrderByDescending(c => c)
                     .FirstOrDefault();
 
                 Logger.Message($"Graphics Core Family: {coreFamily}");

@@ -1,7 +1,6 @@
 using Installer.Core.Models.Results;
 using Installer.Models.InstallationStages;
 using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.BlankGfxDriver;
-using Installer.Services.ComponentsServices.ComponentsCollector.ComponentModels.GeneralInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +17,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
         /// Codes compared as signed ints. A new code that should trigger the button must be added
         /// here.
         /// </summary>
-        private static readonly ICollection<int> ErrorsHandledByAutoReboot = new List<int> { 1072, -536870377 };
+        private static readonly ICollection<int> ErrorsHandledByAutoReboot = new List<int> { 1072, unchecked((int)0xE0000217) };
 
         public void Set(OperationFinishPayLoad operationFinishPayLoad, OperationFinishModel operationFinishModel)
         {
@@ -33,7 +32,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.OperationFi
             }
 
             // Only the first blank graphics driver component is considered.
-            var blankGfxDriver = operationFinishPayLoad.InstalledComponents.FirstOrDefault((IComponent c) => c is IGfxBlankComponent) as IGfxBlankComponent;
+            var blankGfxDriver = operationFinishPayLoad.InstalledComponents.FirstOrDefault(c => c is IGfxBlankComponent) as IGfxBlankComponent;
 
             if (blankGfxDriver != null)
             {

@@ -30,9 +30,7 @@ namespace Installer.Services.UserInterfaceServices.ViewModelServices.UpdateStage
                 // ConfigureAwait(false): the sort may run off the caller's synchronization
                 // context, such as the UI thread.
                 var displayableComponents = await _displayableComponentsCollector.CollectAsync().ConfigureAwait(false);
-                displayableComponents = _displayableComponentsSorter.Sort(displayableComponents);
-
-                return displayableComponents;
+                return _displayableComponentsSorter.Sort(displayableComponents);
             }
             catch (Exception e)
             {
