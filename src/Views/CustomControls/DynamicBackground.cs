@@ -14,7 +14,7 @@ namespace Installer.Views.CustomControls
         /// Changes run through OnSetForceStaticChanged; the default false means no video is started
         /// until the value actually changes.
         /// </summary>
-        public static readonly DependencyProperty SetForceStaticProperty = DependencyProperty.Register(
+        public static readonly DependencyProperty ForceStaticProperty = DependencyProperty.Register(
             nameof(ForceStatic), typeof(bool), typeof(DynamicBackground),
             new PropertyMetadata(default(bool), OnSetForceStaticChanged));
 
@@ -31,8 +31,8 @@ namespace Installer.Views.CustomControls
 
         public bool ForceStatic
         {
-            get => (bool) GetValue(SetForceStaticProperty);
-            set => SetValue(SetForceStaticProperty, value);
+            get => (bool) GetValue(ForceStaticProperty);
+            set => SetValue(ForceStaticProperty, value);
         }
 
         private static void OnSetForceStaticChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
