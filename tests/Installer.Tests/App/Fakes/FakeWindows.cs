@@ -31,7 +31,7 @@ using Installer.Services.UserInterfaceServices.PreCheckProtectors.WarningProtect
 namespace Installer.Tests.App.Fakes
 {
     /// <summary>
-    /// Stands in for the machine: every Windows-facing interface the jobs reach, with state the tests
+    /// Stands in for the machine: every Windows-facing interface the tests reach, with state the tests
     /// set and calls they read. <see cref="Build"/> makes the application's own container with these
     /// registered last, so the rest of the graph is the program's own code.
     /// </summary>

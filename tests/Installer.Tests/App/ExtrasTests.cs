@@ -31,11 +31,11 @@ using Result = Installer.Core.Models.Enums.OperationResult;
 namespace Installer.Tests.App
 {
     /// <summary>
-    /// The extras jobs through the program's container: a package holding every extra, one display
+    /// The extras through the program's container: a package holding every extra, one display
     /// device of a family that supports them all, a new user; only the machine is faked.
     /// </summary>
     [Collection("Container")]
-    public class ComponentJobsTests
+    public class ExtrasTests
     {
         private readonly FakeWindows _windows = new FakeWindows();
 

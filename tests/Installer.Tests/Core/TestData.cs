@@ -4,7 +4,7 @@ using System.Linq;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
 
-namespace Installer.Tests.CoreB
+namespace Installer.Tests.Core
 {
     /// <summary>
     /// Builds devices and INFs for the collector tests.

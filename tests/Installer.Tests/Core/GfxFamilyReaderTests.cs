@@ -5,7 +5,7 @@ using Installer.Core.Services.Readers.InfFilesReader.InfFileHelpers.GfxCoreFamil
 using Installer.Core.Services.Readers.InfFilesReader.InfFileHelpers.GfxProductFamilyReader;
 using Xunit;
 
-namespace Installer.Tests.CoreB
+namespace Installer.Tests.Core
 {
     public class GfxFamilyReaderTests
     {

@@ -4,7 +4,7 @@ using Installer.Core.Services.Collectors.DeviceBundleCollector;
 using Installer.Tests.App.Fakes;
 using Xunit;
 
-namespace Installer.Tests.CoreB
+namespace Installer.Tests.Core
 {
     public class DeviceBundleCollectorTests
     {

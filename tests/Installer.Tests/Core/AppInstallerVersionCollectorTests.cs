@@ -3,7 +3,7 @@ using Installer.Core.Services.Collectors.AppsCollector.AppVersionCollector.AppIn
 using Installer.Tests.App.Fakes;
 using Xunit;
 
-namespace Installer.Tests.CoreB
+namespace Installer.Tests.Core
 {
     public class AppInstallerVersionCollectorTests
     {

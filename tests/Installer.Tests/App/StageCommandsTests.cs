@@ -29,7 +29,7 @@ namespace Installer.Tests.App
     /// the stage they lead to is read from the main window, as the view would see it.
     /// </summary>
     [Collection("Container")]
-    public class StageJobsTests
+    public class StageCommandsTests
     {
         private readonly FakeWindows _windows = new FakeWindows();
 

@@ -5,7 +5,7 @@ using Installer.Core.Services.Readers.InfFilesReader;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
 using Xunit;
 
-namespace Installer.Tests.CoreB
+namespace Installer.Tests.Core
 {
     public class InfFileParserTests : IDisposable
     {
