@@ -379,7 +379,7 @@ namespace Installer.ViewModels
 		/// <summary>
 		/// Method used for closing the app.
 		/// </summary>
-		public async Task CloseAppAsync(object objt)
+		public async Task CloseAppAsync(object parameter)
 		{
 			// Every path except a declined cancel reaches the Unexpected_Error close after this
 			// block. That happens whenever an earlier CloseApp returns, or when anything here
